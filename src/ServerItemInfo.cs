@@ -1,0 +1,8 @@
+public class ServerItemInfo
+{
+    public string serverName;
+    public string serverId;
+    public string serverIp;
+    public int port;
+
+}

@@ -1,0 +1,24 @@
+using UnityEngine;
+using PureMVC.Interfaces;
+using Battle;
+
+/// <summary>
+/// Requests a boss sweep for the map in "mapId"; the reply is opcode 11008.
+/// </summary>
+public class SweepBoss : BaseBattleCommand
+{
+	public const string NAME = "SweepBoss";
+	
+	public SweepBoss () : base()
+	{
+	}
+
+	public override void Execute (INotification notification)
+	{
+		base.Execute (notification);
+		Params p = notification.Body as Params;
+		HPBossWipe o = new HPBossWipe ();
+		o.mapId = (int)p.Get ("mapId");
+		packetManager.sendProto (11007, o);
+	}
+}
