@@ -8,6 +8,7 @@ using UnityEngine;
 /// </summary>
 public class AccountUIContent : KUIContent
 {
+	public const string REFLASH = "AccountUIContentReflash";
 	private UILabel roleName;
 	private UILabel vipLv;
 	private UILabel signature;

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// One product row of the recharge popup.
+/// </summary>
+public class RechargeItem : MonoBehaviour
+{
+    public void initData(Recharge.ShopItem item)
+    {
+    }
+}

@@ -1,0 +1,114 @@
+// Unity engine stand-in: Component, Behaviour and MonoBehaviour.
+using System.Collections;
+
+namespace UnityEngine
+{
+    public class Component : Object
+    {
+        internal GameObject gameObjectValue;
+        internal bool awoken;
+        internal bool started;
+
+        public GameObject gameObject
+        {
+            get { return gameObjectValue; }
+        }
+
+        public Transform transform
+        {
+            get { return gameObjectValue.transform; }
+        }
+
+        public override string name
+        {
+            get { return gameObjectValue.name; }
+            set { gameObjectValue.name = value; }
+        }
+
+        public string tag
+        {
+            get { return gameObjectValue.tag; }
+        }
+
+        public T GetComponent<T>()
+        {
+            return gameObjectValue.GetComponent<T>();
+        }
+
+        public Component GetComponent(System.Type type)
+        {
+            return gameObjectValue.GetComponent(type);
+        }
+
+        public T[] GetComponents<T>()
+        {
+            return gameObjectValue.GetComponents<T>();
+        }
+
+        public T GetComponentInChildren<T>()
+        {
+            return gameObjectValue.GetComponentInChildren<T>();
+        }
+
+        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
+        {
+            return gameObjectValue.GetComponentsInChildren<T>(includeInactive);
+        }
+
+        public void SendMessage(string methodName)
+        {
+            gameObjectValue.SendMessage(methodName, null);
+        }
+
+        public void SendMessage(string methodName, object value)
+        {
+            gameObjectValue.SendMessage(methodName, value);
+        }
+    }
+
+    public class Behaviour : Component
+    {
+        public bool enabled = true;
+    }
+
+    public class MonoBehaviour : Behaviour
+    {
+        public Coroutine StartCoroutine(IEnumerator routine)
+        {
+            return Engine.StartCoroutine(this, routine);
+        }
+
+        public void StopAllCoroutines()
+        {
+            Engine.StopCoroutines(this);
+        }
+
+        public static void print(object message)
+        {
+            Debug.Log(message);
+        }
+    }
+
+    public class YieldInstruction
+    {
+    }
+
+    public sealed class Coroutine : YieldInstruction
+    {
+        internal MonoBehaviour owner;
+        internal IEnumerator routine;
+        internal object waitingOn;
+        internal float waitUntil;
+        internal bool done;
+    }
+
+    public sealed class WaitForSeconds : YieldInstruction
+    {
+        internal float seconds;
+
+        public WaitForSeconds(float seconds)
+        {
+            this.seconds = seconds;
+        }
+    }
+}
