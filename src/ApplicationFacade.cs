@@ -19,6 +19,8 @@ public class ApplicationFacade : Facade
     protected override void InitializeController()
     {
         RegisterCommand("Startup", typeof(InitCommand));
+        RegisterCommand("LoginCommand", typeof(LoginCommand));
+        RegisterCommand("LogoutCommand", typeof(LogoutCommand));
         RegisterCommand(RequestBattle.NAME, typeof(RequestBattle));
         RegisterCommand(SweepBoss.NAME, typeof(SweepBoss));
         RegisterCommand(BuyEliteFightTimes.NAME, typeof(BuyEliteFightTimes));
@@ -38,6 +40,7 @@ public class ApplicationFacade : Facade
         RegisterPackets(typeof(ChatModuleDataSync), 101);
         RegisterPackets(typeof(RoleCommand), (int)Opcode.PROTO_ROLE_CREATE_RET, (int)Opcode.PROTO_ROLE_LIST_PUSH, (int)Opcode.PROTO_ROLE_BAPTIZE_RET,
             (int)Opcode.PROTO_ROLE_REPLACE_RET, (int)Opcode.PROTO_BASIC_INFO_RET, (int)Opcode.PROTO_CHAT_MSG);
+        RegisterPackets(typeof(PlayerInfoCommand), (int)Opcode.LOGIN_RET, (int)Opcode.ROLE_INFO_SYNC);
         RegisterPackets(typeof(ErrorCodeCommand), (int)Opcode.ERROR_CODE);
         RegisterPackets(typeof(ConsumCommand), (int)Opcode.CONSUME_INFO);
         RegisterPackets(typeof(AttributeChangeCommand), (int)Opcode.ATTRIBUTE_CHANGE);

@@ -5,8 +5,6 @@ public enum Opcode
 
     LOGIN = 120,
     LOGIN_RET = 121,
-    PLAYER_INFO_SYNC = 122,
-    PLAYER_STATE_SYNC = 123,
     ROLE_INFO_SYNC = 124,
     ERROR_CODE = 125,
     CONSUME_INFO = 126,

@@ -78,6 +78,13 @@ namespace Player
     }
 
     [ProtoContract]
+    public class HPRoleInfoSync
+    {
+        [ProtoMember(1)]
+        public List<RoleInfo> roleInfos = new List<RoleInfo>();
+    }
+
+    [ProtoContract]
     public class HPPlayerStateSync
     {
         [ProtoMember(1)]
