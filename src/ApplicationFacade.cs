@@ -21,6 +21,9 @@ public class ApplicationFacade : Facade
         RegisterCommand("Startup", typeof(InitCommand));
         RegisterCommand("LoginCommand", typeof(LoginCommand));
         RegisterCommand("LogoutCommand", typeof(LogoutCommand));
+        RegisterCommand("ShowConfirmPanel", typeof(ShowTipPanelCommand));
+        RegisterCommand("ShowAlert", typeof(ShowTipPanelCommand));
+        RegisterCommand("ShowTipPanel", typeof(ShowTipPanelCommand));
         RegisterCommand(RequestBattle.NAME, typeof(RequestBattle));
         RegisterCommand(SweepBoss.NAME, typeof(SweepBoss));
         RegisterCommand(BuyEliteFightTimes.NAME, typeof(BuyEliteFightTimes));

@@ -31,6 +31,7 @@ public class UIManager : MonoBehaviour
         BookSynthesisView,
         ChatContent,
         CDKeyUI,
+        TipPanel,
     }
 
     public static UIManager Instance;
@@ -60,6 +61,7 @@ public class UIManager : MonoBehaviour
         { PopName.BookSynthesisView, "UI/Bag/BookSynthesisView" },
         { PopName.ChatContent, "UI/Chat/ChatContent" },
         { PopName.CDKeyUI, "UI/Activity/CDKeyUI" },
+        { PopName.TipPanel, "UI/TipPanel" },
     };
 
     private Dictionary<UIType, GameObject> panels = new Dictionary<UIType, GameObject>();
