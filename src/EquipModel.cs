@@ -56,8 +56,31 @@ public class EquipModel : BaseModel
         return newInfos.TryGetValue(roleId, out newInfo) ? newInfo : 0;
     }
 
+    /// <summary>
+    /// For each role, sets bit part - 1 when the bag holds equipment of that part of a higher level than the
+    /// role wears there, or the role wears nothing there; then tells the badges. True when any bit is set.
+    /// </summary>
     public bool CheckNewEquip()
     {
-        return false;
+        RoleModel roleModel = ModelManager.Instance.GetModel<RoleModel>();
+        bool hasNew = false;
+        foreach (Player.RoleInfo role in roleModel.RoleInfos)
+        {
+            int newInfo = 0;
+            foreach (EquipInfo equip in equips.Values)
+            {
+                equipData data = DataManager.Instance.GetData<equipData>(equip.equipId);
+                EquipInfo worn;
+                if (!dressed.Contains(equip.id) && (!equips.TryGetValue(roleModel.getEquipIdByPart(role, data.part), out worn)
+                    || DataManager.Instance.GetData<equipData>(worn.equipId).level < data.level))
+                {
+                    newInfo |= 1 << (data.part - 1);
+                }
+            }
+            newInfos[role.roleId] = newInfo;
+            hasNew = hasNew || newInfo != 0;
+        }
+        ModelManager.Instance.Dispach("EquipModel.NEWEQUIP_UPDATE");
+        return hasNew;
     }
 }
