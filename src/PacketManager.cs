@@ -61,6 +61,18 @@ public class PacketManager
             Debug.LogError("sendProto " + opcode + ": not connected");
             return;
         }
+        byte[] frame = Frame(opcode, proto);
+        lock (this)
+        {
+            stream.Write(frame, 0, frame.Length);
+        }
+    }
+
+    /// <summary>
+    /// The frame of a message; a null message has an empty body.
+    /// </summary>
+    public static byte[] Frame(int opcode, object proto)
+    {
         MemoryStream body = new MemoryStream();
         if (proto != null)
         {
@@ -70,10 +82,7 @@ public class PacketManager
         WriteInt(frame, 0, 4 + (int)body.Length);
         WriteInt(frame, 4, opcode);
         body.ToArray().CopyTo(frame, 8);
-        lock (this)
-        {
-            stream.Write(frame, 0, frame.Length);
-        }
+        return frame;
     }
 
     public bool TryReceive(out Packet packet)
@@ -121,7 +130,7 @@ public class PacketManager
         return true;
     }
 
-    public static void WriteInt(byte[] buffer, int offset, int value)
+    private static void WriteInt(byte[] buffer, int offset, int value)
     {
         buffer[offset] = (byte)(value >> 24);
         buffer[offset + 1] = (byte)(value >> 16);

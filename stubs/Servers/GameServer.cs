@@ -235,15 +235,7 @@ namespace Servers
 
         private static void Send(TcpClient client, int opcode, object message)
         {
-            MemoryStream body = new MemoryStream();
-            if (message != null)
-            {
-                ProtoBuf.Serializer.NonGeneric.Serialize(body, message);
-            }
-            byte[] frame = new byte[8 + body.Length];
-            PacketManager.WriteInt(frame, 0, 4 + (int)body.Length);
-            PacketManager.WriteInt(frame, 4, opcode);
-            body.ToArray().CopyTo(frame, 8);
+            byte[] frame = PacketManager.Frame(opcode, message);
             Console.WriteLine("-> " + opcode + (message == null ? " (0 bytes)" : Show(message)));
             lock (client)
             {
