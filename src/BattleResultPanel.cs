@@ -5,11 +5,16 @@ using UnityEngine;
 /// </summary>
 public class BattleResultPanel : MonoBehaviour
 {
+    public UILabel titleLabel;
+    public UILabel textLabel;
+
     public void SetTitle(string title)
     {
+        titleLabel.text = title;
     }
 
     public void AddText(string text)
     {
+        textLabel.text += text;
     }
 }

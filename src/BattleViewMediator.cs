@@ -11,15 +11,23 @@ public class BattleViewMediator : BaseMediator
     {
     }
 
+    private BattleView battleView
+    {
+        get { return m_viewComponent as BattleView; }
+    }
+
     public void SetBattleStatData(HPMapStatisticsSync stat)
     {
+        battleView.SetBattleStat(stat);
     }
 
     public void ShowBattleStat()
     {
+        battleView.ShowStat(true);
     }
 
     public void HideBattleStat()
     {
+        battleView.ShowStat(false);
     }
 }

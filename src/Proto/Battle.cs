@@ -32,6 +32,14 @@ namespace Battle
     [ProtoContract]
     public class HPMapStatisticsSync
     {
+        [ProtoMember(1)]
+        public int winTimes;
+        [ProtoMember(2)]
+        public int loseTimes;
+        [ProtoMember(3)]
+        public int exp;
+        [ProtoMember(4)]
+        public int coin;
     }
 
     [ProtoContract]
