@@ -55,6 +55,7 @@ public class ApplicationFacade : Facade
         RegisterPackets(typeof(BattleInfoSync), (int)Opcode.BATTLE_INFO);
         RegisterPackets(typeof(RequestBattleResponse), (int)Opcode.BATTLE_NEXT_INFO);
         RegisterPackets(typeof(BattleStatisticsSync), (int)Opcode.MAP_STATISTICS);
+        RegisterPackets(typeof(RechargeCommand), (int)Opcode.RECHARGE_INFO_RET);
     }
 
     private void RegisterPackets(Type commandType, params int[] opcodes)

@@ -19,5 +19,6 @@ public class SelfSDKPay
 
     public void selfPay(string orderId, string amount, string title)
     {
+        TGameSDK.buyTGameSDK(amount, orderId, amount, string.Empty, title);
     }
 }
