@@ -55,6 +55,9 @@ public class ApplicationFacade : Facade
         RegisterPackets(typeof(BattleInfoSync), (int)Opcode.BATTLE_INFO);
         RegisterPackets(typeof(RequestBattleResponse), (int)Opcode.BATTLE_NEXT_INFO);
         RegisterPackets(typeof(BattleStatisticsSync), (int)Opcode.MAP_STATISTICS);
+        RegisterCommand(BattleNotifications.SHOW_CHAT_VIEW, typeof(ChatViewCommand));
+        RegisterCommand(BattleNotifications.HIDE_CHAT_VIEW, typeof(ChatViewCommand));
+        RegisterCommand(ChatNotifications.NEW_MESSAGES_PUSH, typeof(ChatViewCommand));
     }
 
     private void RegisterPackets(Type commandType, params int[] opcodes)
