@@ -56,6 +56,9 @@ public class ApplicationFacade : Facade
         RegisterPackets(typeof(RequestBattleResponse), (int)Opcode.BATTLE_NEXT_INFO);
         RegisterPackets(typeof(BattleStatisticsSync), (int)Opcode.MAP_STATISTICS);
         RegisterPackets(typeof(RechargeCommand), (int)Opcode.RECHARGE_INFO_RET);
+        RegisterCommand(BattleNotifications.SHOW_CHAT_VIEW, typeof(ChatViewCommand));
+        RegisterCommand(BattleNotifications.HIDE_CHAT_VIEW, typeof(ChatViewCommand));
+        RegisterCommand(ChatNotifications.NEW_MESSAGES_PUSH, typeof(ChatViewCommand));
     }
 
     private void RegisterPackets(Type commandType, params int[] opcodes)

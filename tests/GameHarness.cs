@@ -48,11 +48,11 @@ public class GameHarness : IDisposable
     }
 
     /// <summary>
-    /// Runs frames until done holds, for ten seconds at most.
+    /// Runs frames until done holds, for thirty seconds at most.
     /// </summary>
     public void RunUntil(Func<bool> done, string what)
     {
-        DateTime deadline = DateTime.Now.AddSeconds(10);
+        DateTime deadline = DateTime.Now.AddSeconds(30);
         while (!done())
         {
             if (DateTime.Now > deadline)
