@@ -16,6 +16,22 @@ public class GameHarness : IDisposable
 
     public GameHarness(string replyTable = null)
     {
+        Reset();
+        Server = new GameServer(0, replyTable ?? Path.Combine(AppContext.BaseDirectory, "replies.txt"));
+        Server.Start();
+        SignIn = new SignInServer(0, Server.Port);
+        SignIn.Start();
+        WWW.Redirects["game-api.example"] = "127.0.0.1:" + SignIn.Port;
+        WWW.Redirects["notice.example"] = "127.0.0.1:" + SignIn.Port;
+        Engine.LoadScene0 = Scene0.Build;
+        Scene0.Build();
+    }
+
+    /// <summary>
+    /// Clears the scene and the game's singletons, as a new run of the program has them.
+    /// </summary>
+    public static void Reset()
+    {
         Engine.Reset();
         Engine.Errors.Clear();
         PacketManager.getInstance().Close();
@@ -31,15 +47,6 @@ public class GameHarness : IDisposable
         PhoneSdk.AnswerPaid = false;
         PlayerPrefs.FilePath = Path.GetTempFileName();
         PlayerPrefs.Reload();
-
-        Server = new GameServer(0, replyTable ?? Path.Combine(AppContext.BaseDirectory, "replies.txt"));
-        Server.Start();
-        SignIn = new SignInServer(0, Server.Port);
-        SignIn.Start();
-        WWW.Redirects["game-api.example"] = "127.0.0.1:" + SignIn.Port;
-        WWW.Redirects["notice.example"] = "127.0.0.1:" + SignIn.Port;
-        Engine.LoadScene0 = Scene0.Build;
-        Scene0.Build();
     }
 
     private static void ClearStatic(Type type, string field)

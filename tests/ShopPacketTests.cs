@@ -6,6 +6,7 @@ public class ShopPacketTests
     [Fact]
     public void ShopInfoReplyReachesShopCommandFillsModelAndFiresEvent()
     {
+        GameHarness.Reset();
         Shop.OPShopInfoRet reply = new Shop.OPShopInfoRet();
         reply.type = 1;
         reply.refreshCount = 3;

@@ -14,7 +14,7 @@ public class TeamBattleTests
         ModelManager.Instance.GetModel<RoleModel>().mainRole.fight = 1500;
         game.Click(Main + "Content1/MainPageView(Clone)/middle_buttons/teamwork");
         game.Click(Entry + "TeamBattleButton");
-        game.RunUntil(() => game.Find(Prepare + "btnStateNoTeam") != null, "team battle state");
+        game.RunUntil(() => game.Text(Prepare + "leftTime") != string.Empty, "team battle state");
     }
 
     [Fact]
