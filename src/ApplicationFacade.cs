@@ -55,6 +55,7 @@ public class ApplicationFacade : Facade
         RegisterPackets(typeof(BattleInfoSync), (int)Opcode.BATTLE_INFO);
         RegisterPackets(typeof(RequestBattleResponse), (int)Opcode.BATTLE_NEXT_INFO);
         RegisterPackets(typeof(BattleStatisticsSync), (int)Opcode.MAP_STATISTICS);
+        RegisterCommand("ShowSetupPanel", typeof(ShowSetupPanelCommand));
     }
 
     private void RegisterPackets(Type commandType, params int[] opcodes)

@@ -32,6 +32,7 @@ public class UIManager : MonoBehaviour
         ChatContent,
         CDKeyUI,
         TipPanel,
+        HookSetting,
     }
 
     public static UIManager Instance;
@@ -62,6 +63,7 @@ public class UIManager : MonoBehaviour
         { PopName.ChatContent, "UI/Chat/ChatContent" },
         { PopName.CDKeyUI, "UI/Activity/CDKeyUI" },
         { PopName.TipPanel, "UI/TipPanel" },
+        { PopName.HookSetting, "UI/Account/HookSetting" },
     };
 
     private Dictionary<UIType, GameObject> panels = new Dictionary<UIType, GameObject>();
