@@ -59,6 +59,7 @@ public class ApplicationFacade : Facade
         RegisterCommand(BattleNotifications.SHOW_CHAT_VIEW, typeof(ChatViewCommand));
         RegisterCommand(BattleNotifications.HIDE_CHAT_VIEW, typeof(ChatViewCommand));
         RegisterCommand(ChatNotifications.NEW_MESSAGES_PUSH, typeof(ChatViewCommand));
+        RegisterCommand("ShowSetupPanel", typeof(ShowSetupPanelCommand));
     }
 
     private void RegisterPackets(Type commandType, params int[] opcodes)
