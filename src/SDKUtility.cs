@@ -225,7 +225,7 @@ public class SDKUtility : MonoBehaviour
 
         Dictionary<string, string> data = new Dictionary<string, string>();
         data["code"] = code;
-        StartCoroutine(postOrder(TGameSDK.MainServerURL + "public/betacode?code=" + WWW.EscapeURL(MiniJSON.MiniJSON.jsonEncode(data) + sig(data))));
+        StartCoroutine(postBetacode(TGameSDK.MainServerURL + "public/betacode?code=" + WWW.EscapeURL(MiniJSON.MiniJSON.jsonEncode(data) + sig(data))));
 
     }
 

@@ -24,6 +24,10 @@ namespace Servers
         public string NoticeTitle = "游戏公告";
         public string NoticeText = "欢迎来到新服，祝您游戏愉快！";
         public List<KeyValuePair<string, string>> Requests = new List<KeyValuePair<string, string>>();
+        /// <summary>
+        /// The paths of the requests whose signature held.
+        /// </summary>
+        public List<string> Signed = new List<string>();
 
         private static readonly string[] Paths = { "public/token", "user/list", "order/create", "user/upload", "public/betacode", "invitecard/consume", "public/init" };
         private Dictionary<string, string> sessions = new Dictionary<string, string>();
@@ -107,6 +111,7 @@ namespace Servers
             {
                 return "{\"code\":4}";
             }
+            Signed.Add(key);
             JsonObject data;
             try
             {
