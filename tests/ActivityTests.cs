@@ -259,11 +259,11 @@ public class ActivityTests
             SDKUtility.Instance.betacodeForm("BETA2026");
             SDKUtility.Instance.newUserForm();
             SDKUtility.Instance.noticeForm();
+            game.RunUntil(() => new[] { "public/betacode", "user/upload", "public/init" }.All(game.SignIn.Signed.Contains), "signed forms");
             SDKUtility.Instance.invitecard("GIFT2026");
             game.RunUntil(() => game.Find("Notice(Clone)") != null && game.Text("Notice(Clone)/Label").Contains("参数异常"), "used card notice");
             game.Frames(3);
             Assert.Equal(2, got.Count);
-            Assert.Subset(new HashSet<string>(game.SignIn.Signed), new HashSet<string> { "public/betacode", "user/upload", "public/init" });
             Assert.Empty(Engine.Errors);
         }
     }
