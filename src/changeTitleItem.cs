@@ -96,6 +96,7 @@ public class changeTitleItem : MonoBehaviour
 	public void refreshState (int _currentSelect)
 	{
 		// Exactly one item, or none when the id is 0, shows the tick after a refresh.
+		currentSelect = _currentSelect;
 		if (_currentSelect == itemId) {
 			selectBtn.gameObject.SetActive (true);
 		} else {

@@ -304,6 +304,10 @@ public class MainScreenTests
             items[0].select.SendMessage("OnClick");
             Assert.Empty(ticked());
             items[0].select.SendMessage("OnClick");
+            items[1].select.SendMessage("OnClick");
+            Assert.Equal(new[] { 1 }, ticked());
+            items[0].select.SendMessage("OnClick");
+            Assert.Equal(new[] { 2 }, ticked());
             game.Click("ChangeTitle(Clone)/OKButton");
             Assert.Equal(2, Info.titleId);
             Assert.Equal(2, game.Sent<PlayerTitle.ChooseTitleId>(206).titleId);
