@@ -5,7 +5,10 @@ using UnityEngine;
 /// </summary>
 public class BaseEquip : MonoBehaviour
 {
+    public UISprite icon;
+
     public void InitItem(Equip.EquipInfo equipInfo)
     {
+        icon.spriteName = DataManager.Instance.GetData<equipData>(equipInfo.equipId).icon;
     }
 }

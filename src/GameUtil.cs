@@ -14,10 +14,10 @@ public class GameUtil
     }
 
     /// <summary>
-    /// The value shown for a godly attribute.
+    /// The value shown for a godly attribute; show type 2 is a percentage.
     /// </summary>
     public static string GetGodlyAttrNum(int basicAttrType, int attrShowType)
     {
-        return basicAttrType.ToString();
+        return attrShowType == 2 ? basicAttrType + "%" : basicAttrType.ToString();
     }
 }

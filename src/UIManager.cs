@@ -33,6 +33,8 @@ public class UIManager : MonoBehaviour
         CDKeyUI,
         TipPanel,
         HookSetting,
+        ToolUse,
+        ChangeSkill,
     }
 
     public static UIManager Instance;
@@ -64,6 +66,8 @@ public class UIManager : MonoBehaviour
         { PopName.CDKeyUI, "UI/Activity/CDKeyUI" },
         { PopName.TipPanel, "UI/TipPanel" },
         { PopName.HookSetting, "UI/Account/HookSetting" },
+        { PopName.ToolUse, "UI/Bag/ToolUse" },
+        { PopName.ChangeSkill, "UI/Skill/ChangeSkill" },
     };
 
     private Dictionary<UIType, GameObject> panels = new Dictionary<UIType, GameObject>();
