@@ -224,7 +224,7 @@ public class ItemEquipSkillTests
             view.InitItem(new EquipInfo { equipId = 88102, godlyAttrId2 = 7, starLevel2 = 2 }, godly);
             Assert.Equal("Lv20 神剑", game.Text(item + "LevelAndName"));
             Assert.Equal("武器", game.Text(item + "PartName"));
-            Assert.Equal("伤害300 - 400", game.Text(item + "Attribute"));
+            Assert.Equal("伤害：300 - 400", game.Text(item + "Attribute"));
             Assert.Equal("暴击+15%\n", game.Text(item + "Godly"));
 
             Model<PlayerBasicInfoModel>().setReputationValue(1000);
