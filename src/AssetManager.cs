@@ -26,6 +26,6 @@ public class AssetManager
     /// </summary>
     public GameObject GetGameObject(string path, bool isCache = false)
     {
-        return Object.Instantiate(GetAsset<GameObject>(path));
+        return (GameObject)Object.Instantiate(GetAsset<GameObject>(path));
     }
 }

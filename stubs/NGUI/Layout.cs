@@ -96,9 +96,8 @@ public static class NGUITools
     /// <summary>A copy of the prefab as the last child of parent.</summary>
     public static GameObject AddChild(GameObject parent, GameObject prefab)
     {
-        GameObject go = UnityEngine.Object.Instantiate(prefab);
+        GameObject go = (GameObject)UnityEngine.Object.Instantiate(prefab);
         go.transform.parent = parent.transform;
-        go.layer = parent.layer;
         return go;
     }
 }

@@ -6,7 +6,6 @@ public class UIWidget : MonoBehaviour
 {
     [SerializeField] private int mDepth;
     [SerializeField] private Color mColor = Color.white;
-    public int width = 100;
     public int height = 100;
 
     public int depth

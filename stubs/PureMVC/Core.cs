@@ -75,11 +75,6 @@ namespace PureMVC.Core
             }
             return mediator;
         }
-
-        public bool HasMediator(string mediatorName)
-        {
-            return mediators.ContainsKey(mediatorName);
-        }
     }
 
     public class Controller
@@ -99,11 +94,6 @@ namespace PureMVC.Core
                 view.RegisterObserver(notificationName, ExecuteCommand);
             }
             commands[notificationName] = commandType;
-        }
-
-        public bool HasCommand(string notificationName)
-        {
-            return commands.ContainsKey(notificationName);
         }
 
         private void ExecuteCommand(INotification notification)

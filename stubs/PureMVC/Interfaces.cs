@@ -7,7 +7,6 @@ namespace PureMVC.Interfaces
     {
         string Name { get; }
         object Body { get; set; }
-        string Type { get; set; }
     }
 
     public interface ICommand
@@ -18,7 +17,6 @@ namespace PureMVC.Interfaces
     public interface IMediator
     {
         string MediatorName { get; }
-        object ViewComponent { get; set; }
         IList<string> ListNotificationInterests();
         void HandleNotification(INotification notification);
     }

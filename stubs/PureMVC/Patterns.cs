@@ -8,16 +8,14 @@ namespace PureMVC.Patterns
 {
     public class Notification : INotification
     {
-        public Notification(string name, object body = null, string type = null)
+        public Notification(string name, object body)
         {
             Name = name;
             Body = body;
-            Type = type;
         }
 
         public string Name { get; private set; }
         public object Body { get; set; }
-        public string Type { get; set; }
     }
 
     public class Facade
@@ -56,11 +54,6 @@ namespace PureMVC.Patterns
             m_controller.RegisterCommand(notificationName, commandType);
         }
 
-        public bool HasCommand(string notificationName)
-        {
-            return m_controller.HasCommand(notificationName);
-        }
-
         public void RegisterMediator(IMediator mediator)
         {
             m_view.RegisterMediator(mediator);
@@ -76,14 +69,9 @@ namespace PureMVC.Patterns
             return m_view.RemoveMediator(mediatorName);
         }
 
-        public bool HasMediator(string mediatorName)
+        public void SendNotification(string notificationName, object body = null)
         {
-            return m_view.HasMediator(mediatorName);
-        }
-
-        public void SendNotification(string notificationName, object body = null, string type = null)
-        {
-            m_view.NotifyObservers(new Notification(notificationName, body, type));
+            m_view.NotifyObservers(new Notification(notificationName, body));
         }
     }
 
@@ -94,9 +82,9 @@ namespace PureMVC.Patterns
             get { return Facade.Instance; }
         }
 
-        public virtual void SendNotification(string notificationName, object body = null, string type = null)
+        public virtual void SendNotification(string notificationName, object body = null)
         {
-            Facade.SendNotification(notificationName, body, type);
+            Facade.SendNotification(notificationName, body);
         }
     }
 
@@ -129,12 +117,6 @@ namespace PureMVC.Patterns
         public string MediatorName
         {
             get { return m_mediatorName; }
-        }
-
-        public object ViewComponent
-        {
-            get { return m_viewComponent; }
-            set { m_viewComponent = value; }
         }
 
         public virtual IList<string> ListNotificationInterests()

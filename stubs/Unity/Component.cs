@@ -25,24 +25,9 @@ namespace UnityEngine
             set { gameObjectValue.name = value; }
         }
 
-        public string tag
-        {
-            get { return gameObjectValue.tag; }
-        }
-
         public T GetComponent<T>()
         {
             return gameObjectValue.GetComponent<T>();
-        }
-
-        public Component GetComponent(System.Type type)
-        {
-            return gameObjectValue.GetComponent(type);
-        }
-
-        public T[] GetComponents<T>()
-        {
-            return gameObjectValue.GetComponents<T>();
         }
 
         public T GetComponentInChildren<T>()
@@ -50,20 +35,11 @@ namespace UnityEngine
             return gameObjectValue.GetComponentInChildren<T>();
         }
 
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
-        {
-            return gameObjectValue.GetComponentsInChildren<T>(includeInactive);
-        }
-
         public void SendMessage(string methodName)
         {
             gameObjectValue.SendMessage(methodName, null);
         }
 
-        public void SendMessage(string methodName, object value)
-        {
-            gameObjectValue.SendMessage(methodName, value);
-        }
     }
 
     public class Behaviour : Component
@@ -76,11 +52,6 @@ namespace UnityEngine
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             return Engine.StartCoroutine(this, routine);
-        }
-
-        public void StopAllCoroutines()
-        {
-            Engine.StopCoroutines(this);
         }
 
         public static void print(object message)
@@ -98,17 +69,6 @@ namespace UnityEngine
         internal MonoBehaviour owner;
         internal IEnumerator routine;
         internal object waitingOn;
-        internal float waitUntil;
         internal bool done;
-    }
-
-    public sealed class WaitForSeconds : YieldInstruction
-    {
-        internal float seconds;
-
-        public WaitForSeconds(float seconds)
-        {
-            this.seconds = seconds;
-        }
     }
 }

@@ -22,21 +22,14 @@ namespace UnityEngine
         /// <summary>Seconds one frame stands for.</summary>
         public static float deltaTime = 0.05f;
         public static float time;
-        public static int frameCount;
 
         /// <summary>Exceptions thrown by scripts that the engine called; Unity logs them and goes on.</summary>
         public static readonly List<Exception> Errors = new List<Exception>();
-
-        public static GameObject[] Roots
-        {
-            get { return roots.ToArray(); }
-        }
 
         /// <summary>Runs one frame: Start for new scripts, Update, coroutines, then the destroys and level load of the frame.</summary>
         public static void Frame()
         {
             time += deltaTime;
-            frameCount++;
             List<Component> live = new List<Component>();
             foreach (GameObject root in roots.ToArray())
             {
@@ -110,10 +103,7 @@ namespace UnityEngine
                 levelPending = false;
                 foreach (GameObject root in roots.ToArray())
                 {
-                    if (!root.keepOnLoad)
-                    {
-                        DestroyNow(root);
-                    }
+                    DestroyNow(root);
                 }
                 if (LoadScene0 != null)
                 {
@@ -234,17 +224,6 @@ namespace UnityEngine
             return coroutine;
         }
 
-        internal static void StopCoroutines(MonoBehaviour owner)
-        {
-            foreach (Coroutine coroutine in coroutines)
-            {
-                if (coroutine.owner == owner)
-                {
-                    coroutine.done = true;
-                }
-            }
-        }
-
         private static void Step(Coroutine coroutine)
         {
             if (coroutine.done || !Ready(coroutine))
@@ -271,10 +250,6 @@ namespace UnityEngine
                 current = StartCoroutine(coroutine.owner, (IEnumerator)current);
             }
             coroutine.waitingOn = current;
-            if (current is WaitForSeconds)
-            {
-                coroutine.waitUntil = time + ((WaitForSeconds)current).seconds;
-            }
         }
 
         private static bool Ready(Coroutine coroutine)
@@ -283,10 +258,6 @@ namespace UnityEngine
             if (waiting is WWW)
             {
                 return ((WWW)waiting).isDone;
-            }
-            if (waiting is WaitForSeconds)
-            {
-                return time >= coroutine.waitUntil;
             }
             if (waiting is Coroutine)
             {

@@ -11,9 +11,6 @@ namespace UnityEngine
         private bool activeSelfValue = true;
         private readonly Transform transformValue;
 
-        public int layer;
-        public string tag = "Untagged";
-
         public GameObject() : this("New Game Object")
         {
         }

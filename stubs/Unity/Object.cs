@@ -7,7 +7,6 @@ namespace UnityEngine
     {
         private string objectName;
         internal bool destroyed;
-        internal bool keepOnLoad;
 
         public virtual string name
         {
@@ -25,19 +24,9 @@ namespace UnityEngine
             Engine.Destroy(obj, delay);
         }
 
-        public static void DontDestroyOnLoad(Object obj)
-        {
-            obj.keepOnLoad = true;
-        }
-
         public static Object Instantiate(Object original)
         {
             return Prefabs.Clone(original);
-        }
-
-        public static T Instantiate<T>(T original) where T : Object
-        {
-            return (T)Prefabs.Clone(original);
         }
 
         public static bool operator ==(Object a, Object b)

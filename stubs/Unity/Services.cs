@@ -14,11 +14,6 @@ namespace UnityEngine
             Console.WriteLine(message);
         }
 
-        public static void LogWarning(object message)
-        {
-            Console.WriteLine("Warning: " + message);
-        }
-
         public static void LogError(object message)
         {
             Console.WriteLine("Error: " + message);
@@ -48,20 +43,13 @@ namespace UnityEngine
             return max <= min ? min : generator.Next(min, max);
         }
 
-        public static float Range(float min, float max)
-        {
-            return min + (float)generator.NextDouble() * (max - min);
-        }
     }
 
     public static class Application
     {
-        public static int loadedLevel;
-
         /// <summary>At the end of the frame the scene is cleared and built again by the host's hook.</summary>
         public static void LoadLevel(int index)
         {
-            loadedLevel = index;
             Engine.LoadLevel();
         }
     }
@@ -113,11 +101,6 @@ namespace UnityEngine
             return int.TryParse(GetString(key, null), out value) ? value : defaultValue;
         }
 
-        public static bool HasKey(string key)
-        {
-            return Values.ContainsKey(key);
-        }
-
         public static void SetString(string key, string value)
         {
             Values[key] = value;
@@ -129,7 +112,7 @@ namespace UnityEngine
             SetString(key, value.ToString());
         }
 
-        public static void Save()
+        private static void Save()
         {
             List<string> lines = new List<string>();
             foreach (KeyValuePair<string, string> pair in Values)
@@ -149,12 +132,9 @@ namespace UnityEngine
         public static readonly Dictionary<string, string> Redirects = ReadRedirects();
         private readonly Task<string> request;
 
-        public string url;
-
         public WWW(string url)
         {
-            this.url = Redirect(url);
-            request = client.GetStringAsync(this.url);
+            request = client.GetStringAsync(Redirect(url));
         }
 
         public bool isDone
@@ -165,11 +145,6 @@ namespace UnityEngine
         public string text
         {
             get { return request.Status == TaskStatus.RanToCompletion ? request.Result : string.Empty; }
-        }
-
-        public string error
-        {
-            get { return request.IsFaulted ? request.Exception.InnerException.Message : null; }
         }
 
         public static string EscapeURL(string s)

@@ -11,7 +11,6 @@ namespace UnityEngine
 
         public Vector3 localPosition;
         public Vector3 localScale = Vector3.one;
-        public Vector3 localEulerAngles;
 
         public Vector3 position
         {
@@ -30,12 +29,7 @@ namespace UnityEngine
             get { return children.Count; }
         }
 
-        public Transform root
-        {
-            get { return parentValue == null ? this : parentValue.root; }
-        }
-
-        public void SetParent(Transform newParent)
+        private void SetParent(Transform newParent)
         {
             if (parentValue == newParent)
             {
@@ -98,12 +92,7 @@ namespace UnityEngine
             return Find(path);
         }
 
-        public int GetSiblingIndex()
-        {
-            return parentValue == null ? 0 : parentValue.children.IndexOf(this);
-        }
-
-        public void SetSiblingIndex(int index)
+        internal void SetSiblingIndex(int index)
         {
             if (parentValue != null)
             {

@@ -14,18 +14,9 @@ namespace UnityEngine
             this.z = z;
         }
 
-        public Vector3(float x, float y) : this(x, y, 0f)
-        {
-        }
-
         public static Vector3 one
         {
             get { return new Vector3(1f, 1f, 1f); }
-        }
-
-        public static Vector3 zero
-        {
-            get { return new Vector3(0f, 0f, 0f); }
         }
 
         public override string ToString()
@@ -47,10 +38,6 @@ namespace UnityEngine
             this.g = g;
             this.b = b;
             this.a = a;
-        }
-
-        public Color(float r, float g, float b) : this(r, g, b, 1f)
-        {
         }
 
         public static Color white
