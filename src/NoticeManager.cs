@@ -22,8 +22,7 @@ public class NoticeManager : MonoBehaviour
 
     public void pushNotice(string notice)
     {
-        notices.Add(new KeyValuePair<string, float>(notice, Time.time + SHOW_SECONDS));
-        Refresh();
+        PushNoticeList(new List<string> { notice });
     }
 
     public void PushNoticeList(List<string> noticeList)

@@ -34,7 +34,7 @@ public class UIGrid : MonoBehaviour
     public virtual void Reposition()
     {
         repositionNow = false;
-        Order(transform, onCustomSort);
+        Order(GetChildList(), onCustomSort);
     }
 
     private void Update()
@@ -45,13 +45,8 @@ public class UIGrid : MonoBehaviour
         }
     }
 
-    internal static void Order(Transform parent, Comparison<Transform> sort)
+    private static void Order(Transform[] children, Comparison<Transform> sort)
     {
-        List<Transform> children = new List<Transform>();
-        foreach (Transform child in parent)
-        {
-            children.Add(child);
-        }
         Comparison<Transform> byName = delegate(Transform a, Transform b)
         {
             int x, y;
