@@ -9,6 +9,8 @@ public class ActivityItem : MonoBehaviour
     private UILabel descLabel;
     private GameObject canGet;
     private GameObject haveGet;
+    private int index;
+    private string panelName;
 
     void Awake()
     {
@@ -22,6 +24,24 @@ public class ActivityItem : MonoBehaviour
     {
         nameLabel.text = data.name;
         descLabel.text = data.desc;
+        this.index = index;
+        this.panelName = panelName;
+    }
+
+    /// <summary>
+    /// The claimable row's button: claims the login reward of day index, or the single recharge reward
+    /// whose id is index.
+    /// </summary>
+    public void GetReward()
+    {
+        if (panelName == LoginRewardPanel.NAME)
+        {
+            PacketManager.getInstance().sendProto(81603, new Activity.HPAccLoginAwards { awardCfgId = index });
+        }
+        else
+        {
+            PacketManager.getInstance().sendProto(81003, new Activity.HPSingleRechargeAwards { awardCfgId = index });
+        }
     }
 
     public void SetIsCanGetReward(bool canGet)

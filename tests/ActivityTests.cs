@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using Activity;
@@ -11,16 +10,21 @@ public class ActivityTests
 {
     private const string Grid = "contents/Scroll View/Grid/";
 
+    private const string ActivityGrid = "ActivityMain(Clone)/Scroll View/Grid";
+    private const string ActivityButton = "MainContain(Clone)/MainContain/Content1/MainPageView(Clone)/Head_buttons/buttons_s/Activity";
+
     /// <summary>
-    /// Opens a panel as the activity popup does, with its ActivityMainItemData row.
+    /// Taps Activity on the main page unless its popup is open, then the activity's row: the panel it opens.
     /// </summary>
-    private static GameObject Pop(string path, int id)
+    private static GameObject Open(GameHarness game, int id)
     {
-        Params param = new Params();
-        param.Set("ActivityMaindata", DataManager.Instance.GetData<ActivityMainItemData>(id));
-        GameObject go = AssetManager.GetInstances().GetGameObject("UI/Activity/" + path);
-        UIManager.Instance.PopUI(go, param);
-        return go;
+        if (game.Find(ActivityGrid) == null)
+        {
+            game.Click(ActivityButton);
+        }
+        game.Click(ActivityGrid + "/" + id);
+        string name = DataManager.Instance.GetData<ActivityMainItemData>(id).datasource + "(Clone)";
+        return GameObject.Find("Manager").transform.Cast<Transform>().Last(t => t.name == name).gameObject;
     }
 
     private static List<KBaseEvent<string, KEventArgs>> Listen(params string[] names)
@@ -126,42 +130,61 @@ public class ActivityTests
     }
 
     [Fact]
-    public void LoginRewardMarksDaysUpToCountAndUpdateMarksClaimedDays()
+    public void ActivityPopupListsRowsByOrderKeepsOpenActivitiesAndCloses()
     {
         using (GameHarness game = new GameHarness())
         {
             game.EnterMainScreen();
-            GameObject panel = Pop("LoginRewardPanel", 1);
+            game.Click(ActivityButton);
+            Transform rows = game.Find(ActivityGrid).transform;
+            Assert.Equal("5 1 2 3 4", string.Join(" ", rows.Cast<Transform>().Select(t => t.name)));
+            Assert.Equal("登录奖励", Label(rows.gameObject, "1/Name"));
+            Assert.Equal("activity_login", rows.Find("1/Icon").GetComponent<UISprite>().spriteName);
+
+            game.Server.Push(80002, new HPOpenActivitySyncS { activity = { 1, 3 } });
+            game.RunUntil(() => rows.childCount == 2, "open activities");
+            Assert.Equal("1 3", string.Join(" ", rows.Cast<Transform>().Select(t => t.name)));
+            game.Click("ActivityMain(Clone)/CloseButton");
+            Assert.Null(game.Find("ActivityMain(Clone)"));
+        }
+    }
+
+    [Fact]
+    public void LoginRewardMarksDaysUpToCountAndClaimingADayMarksItClaimed()
+    {
+        using (GameHarness game = new GameHarness())
+        {
+            game.EnterMainScreen();
+            GameObject panel = Open(game, 1);
             Assert.NotNull(game.Sent<HPAccLoginInfo>(81601));
             game.RunUntil(() => Label(panel, "contents/Container/daycount") == "2天", "login info");
             Assert.Equal("1天1小时1分", Label(panel, "contents/Container/timevalue"));
             Assert.Equal("第3天", Label(panel, Grid + "3/name"));
             Assert.Equal("got can -", Rows(panel, "1", "2", "3"));
 
-            game.Server.Push(81604, new HPAccLoginAwardsRet { leftTime = 60, gotAwardCfgId = { 2, 3 } });
-            game.RunUntil(() => Label(panel, "contents/Container/timevalue") == "0天0小时1分", "login update");
-            Assert.Equal("got got -", Rows(panel, "1", "2", "3"));
+            game.Click("LoginRewardPanel(Clone)/" + Grid + "2/canGet");
+            game.RunUntil(() => Rows(panel, "1", "2", "3") == "got got -", "login claim");
+            Assert.Equal("1天1小时0分", Label(panel, "contents/Container/timevalue"));
 
             game.Click("LoginRewardPanel(Clone)/CloseButton");
             Assert.False(panel.activeSelf);
-            Assert.NotNull(game.Find("ActivityMain(Clone)"));
+            Assert.NotNull(game.Find(ActivityGrid + "/1"));
         }
     }
 
     [Fact]
-    public void SingleRechargeRowIsClaimableOnlyIfCanGetAndNotClaimed()
+    public void SingleRechargeRowIsClaimableOnlyIfCanGetAndNotClaimedAndClaimsByRewardId()
     {
         using (GameHarness game = new GameHarness())
         {
             game.EnterMainScreen();
-            GameObject panel = Pop("SingleRechargeWelfPanel", 2);
+            GameObject panel = Open(game, 2);
             Assert.NotNull(game.Sent<HPAccLoginInfo>(81001));
             game.RunUntil(() => Label(panel, "contents/items/timevalue") == "1天1小时1分", "single recharge info");
             Assert.Equal("got can -", Rows(panel, "33", "34", "35"));
 
-            game.Server.Push(81004, new HPSingleRechargeAwardsRet { surplusTime = 60, gotAwardCfgId = 34 });
-            game.RunUntil(() => Label(panel, "contents/items/timevalue") == "0天0小时1分", "single recharge update");
-            Assert.Equal("got got -", Rows(panel, "33", "34", "35"));
+            game.Click("SingleRechargeWelfPanel(Clone)/" + Grid + "34/canGet");
+            game.RunUntil(() => Rows(panel, "33", "34", "35") == "got got -", "single recharge claim");
         }
     }
 
@@ -172,7 +195,7 @@ public class ActivityTests
         {
             game.EnterMainScreen();
             var events = Listen(VipWelfarePanel.NAME);
-            GameObject panel = Pop("VipWelfarePanel", 3);
+            GameObject panel = Open(game, 3);
             game.RunUntil(() => events.Count == 1, "vip welfare info");
             Assert.Equal("VIP 2", Label(panel, Grid + "2/Label"));
             Assert.Equal(new[] { "x20", "x2" }, new[] { Label(panel, Grid + "2/Table/30001/Count"), Label(panel, Grid + "2/Table/30002/Count") });
@@ -198,7 +221,7 @@ public class ActivityTests
         {
             game.EnterMainScreen();
             var events = Listen(VipWelfarePanel.NAME);
-            Pop("VipWelfarePanel", 3);
+            Open(game, 3);
             game.Click("VipWelfarePanel(Clone)/GetButton");
             Assert.Equal("今日VIP福利已领取", game.Text("TipPanel(Clone)/Text"));
             game.RunUntil(() => events.Count == 1, "vip welfare info");
@@ -206,7 +229,7 @@ public class ActivityTests
             game.Click("VipWelfarePanel(Clone)/CloseButton");
 
             ModelManager.Instance.GetModel<PlayerBasicInfoModel>().setVipLevel(0);
-            GameObject panel = Pop("VipWelfarePanel", 3);
+            GameObject panel = Open(game, 3);
             game.RunUntil(() => events.Count == 2, "second vip welfare info");
             panel.transform.Find("GetButton").SendMessage("OnClick");
             Assert.Equal("VIP等级不足，充值成为VIP后即可领取", game.Text("TipPanel(Clone)/Text"));
@@ -215,14 +238,19 @@ public class ActivityTests
     }
 
     [Fact]
-    public void NewPlayerWelfareRowsRebuildOnUpdateButtonsOpenCdKeyAndBagAndActivityPanelSetsLabels()
+    public void NewPlayerActivitySetsLabelsAndWelfareRowsRebuildOnUpdateAndBagButtonOpensBag()
     {
         using (GameHarness game = new GameHarness())
         {
             game.EnterMainScreen();
+            GameObject act = Open(game, 5);
+            Assert.Equal("新手活动期间每天登录都有好礼相送", Label(act, "contents/Label"));
+            Assert.Equal(1, act.transform.Find("contents/Scroll View").GetComponent<UIPanel>().depth);
+            game.Click("NewPlayerActPanel(Clone)/CloseButton");
+
             ItemModel items = ModelManager.Instance.GetModel<ItemModel>();
             items.addItem(new Item.ItemInfo { itemId = 30001, count = 3 });
-            GameObject panel = Pop("NewPlayWelfPanel", 4);
+            GameObject panel = Open(game, 4);
             Transform table = panel.transform.Find("contents/RechargeWelFareItem/Table");
             Assert.Equal(new[] { "x3", "x0" }, new[] { Label(table.gameObject, "30001/Count"), Label(table.gameObject, "30002/Count") });
             items.addItem(new Item.ItemInfo { itemId = 30002, count = 1 });
@@ -230,40 +258,41 @@ public class ActivityTests
             Assert.Equal(2, table.childCount);
             Assert.Equal("x1", Label(table.gameObject, "30002/Count"));
 
-            game.Click("NewPlayWelfPanel(Clone)/CDKeyButton");
-            Assert.NotNull(game.Find("CDKeyUI(Clone)"));
             game.Click("NewPlayWelfPanel(Clone)/BagButton");
             Assert.False(panel.activeSelf);
             Assert.True(game.Find("MainContain(Clone)/MainContain/FootMenu/buttons/Tab4").GetComponent<UIToggle>().value);
-
-            GameObject act = Pop("NewPlayerActPanel", 5);
-            Assert.Equal("新手活动期间每天登录都有好礼相送", Label(act, "contents/Label"));
-            Assert.Equal(1, act.transform.Find("contents/Scroll View").GetComponent<UIPanel>().depth);
         }
     }
 
     [Fact]
-    public void SignInFormsReachTheirPathsSignedAndCdKeyRewardsGoToBothDispatchers()
+    public void CdKeyPopupShowsTheRewardsAndAnEmptyKeyOnlyANotice()
     {
         using (GameHarness game = new GameHarness())
         {
             game.EnterMainScreen();
-            List<KEventArgs> got = new List<KEventArgs>();
-            MessegeCenter.Instance.AddModelListenner(DailyGiftPanel.CDKey, e => got.Add(e.data));
-            ModelManager.Instance.kDispatcher.AddEventListener(DailyGiftPanel.CDKey, e => got.Add(e.data));
-            SDKUtility.Instance.invitecard("GIFT2026");
-            game.RunUntil(() => got.Count == 2, "cd key rewards");
-            Assert.Same(got[0], got[1]);
-            Assert.Equal("30001", ((Hashtable)((ArrayList)got[0].Get("rewards"))[0])["itemId"].ToString());
+            Open(game, 4);
+            game.Click("NewPlayWelfPanel(Clone)/CDKeyButton");
+            game.Click("CDKeyUI(Clone)/OKButton");
+            game.RunUntil(() => game.Text("Notice(Clone)/Label") == "参数异常", "empty key notice");
+            Host.Type("CDKeyUI(Clone)/Input", "GIFT2026");
+            game.Click("CDKeyUI(Clone)/OKButton");
+            game.RunUntil(() => game.Text("CDKeyUI(Clone)/Rewards") == "经验药水x5\n铁矿石x10", "cd key rewards");
+            game.Click("CDKeyUI(Clone)/CloseButton");
+            Assert.Null(game.Find("CDKeyUI(Clone)"));
+            Assert.Empty(Engine.Errors);
+        }
+    }
 
+    [Fact]
+    public void SignInFormsReachTheirPathsSigned()
+    {
+        using (GameHarness game = new GameHarness())
+        {
+            game.EnterMainScreen();
             SDKUtility.Instance.betacodeForm("BETA2026");
             SDKUtility.Instance.newUserForm();
             SDKUtility.Instance.noticeForm();
             game.RunUntil(() => new[] { "public/betacode", "user/upload", "public/init" }.All(game.SignIn.Signed.Contains), "signed forms");
-            SDKUtility.Instance.invitecard("GIFT2026");
-            game.RunUntil(() => game.Find("Notice(Clone)") != null && game.Text("Notice(Clone)/Label").Contains("参数异常"), "used card notice");
-            game.Frames(3);
-            Assert.Equal(2, got.Count);
             Assert.Empty(Engine.Errors);
         }
     }

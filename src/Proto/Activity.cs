@@ -21,6 +21,13 @@ namespace Activity
     }
 
     [ProtoContract]
+    public class HPAccLoginAwards
+    {
+        [ProtoMember(1)]
+        public int awardCfgId;
+    }
+
+    [ProtoContract]
     public class HPAccLoginAwardsRet
     {
         [ProtoMember(1)]
@@ -65,6 +72,13 @@ namespace Activity
         public List<int> canGetAwardCfgId = new List<int>();
         [ProtoMember(3)]
         public List<int> gotAwardCfgId = new List<int>();
+    }
+
+    [ProtoContract]
+    public class HPSingleRechargeAwards
+    {
+        [ProtoMember(1)]
+        public int awardCfgId;
     }
 
     [ProtoContract]

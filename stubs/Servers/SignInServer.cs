@@ -20,7 +20,7 @@ namespace Servers
         public string ServerName = "测试一区";
         public int GamePort;
         public List<string> BetaCodes = new List<string> { "BETA2026" };
-        public Dictionary<string, string> InviteCards = new Dictionary<string, string> { { "GIFT2026", "[{\"itemType\":3,\"itemId\":30001,\"itemCount\":5}]" } };
+        public Dictionary<string, string> InviteCards = new Dictionary<string, string> { { "GIFT2026", "[{\"itemType\":1,\"itemId\":30101,\"itemCount\":5},{\"itemType\":1,\"itemId\":21001,\"itemCount\":10}]" } };
         public string NoticeTitle = "游戏公告";
         public string NoticeText = "欢迎来到新服，祝您游戏愉快！";
         public List<KeyValuePair<string, string>> Requests = new List<KeyValuePair<string, string>>();
