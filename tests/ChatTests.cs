@@ -27,13 +27,11 @@ public class ChatTests
             Assert.Null(game.Find("MainContain(Clone)/MainContain/Content1"));
             Assert.Equal("甲：你好", game.Text(View));
 
-            Params message = new Params();
-            message.Set("message", "大家好");
-            message.Set("chatType", 2);
-            ApplicationFacade.GetInstance().SendNotification(SendChatMessage.NAME, message);
+            Host.Type("ChatView(Clone)/Input", "大家好");
+            game.Click("ChatView(Clone)/SendButton");
             HPSendChat sent = game.Sent<HPSendChat>(200);
             Assert.Equal("大家好", sent.chatMsg);
-            Assert.Equal(2, sent.chatType);
+            Assert.Equal(0, sent.chatType);
             game.RunUntil(() => game.Text(View) == "甲：你好\n我：大家好", "echoed message");
 
             ApplicationFacade.GetInstance().SendNotification(BattleNotifications.HIDE_CHAT_VIEW);
