@@ -35,6 +35,7 @@ public class UIManager : MonoBehaviour
         HookSetting,
         ToolUse,
         ChangeSkill,
+        AllianceCreate,
     }
 
     public static UIManager Instance;
@@ -68,6 +69,7 @@ public class UIManager : MonoBehaviour
         { PopName.HookSetting, "UI/Account/HookSetting" },
         { PopName.ToolUse, "UI/Bag/ToolUse" },
         { PopName.ChangeSkill, "UI/Skill/ChangeSkill" },
+        { PopName.AllianceCreate, "UI/Alliance/AllianceCreate" },
     };
 
     private Dictionary<UIType, GameObject> panels = new Dictionary<UIType, GameObject>();

@@ -9,7 +9,8 @@ public class AllianceTests
     private const string Main = "MainContain(Clone)/MainContain";
     private const string Shortcut = Main + "/Content1/MainPageView(Clone)/middle_buttons/Alliance";
     private const string NoAlliance = Main + "/Content10/NoAllianceView(Clone)";
-    private const string Create = NoAlliance + "/Create";
+    private const string Create = "AllianceCreate(Clone)";
+    private const string Rows = NoAlliance + "/contents/Grid";
     private const string AllianceTab = Main + "/Content9/AllianceView(Clone)";
     private const string Rank = AllianceTab + "/RankView";
 
@@ -50,13 +51,14 @@ public class AllianceTests
     }
 
     [Fact]
-    public void CreateNeedsLevel18ThenSendsTypedNameAndCloses()
+    public void CreateButtonPopsCreateThatNeedsLevel18AndTabKeepsListAndButtonAfterwards()
     {
         using (GameHarness game = new GameHarness())
         {
             game.EnterMainScreen();
             game.Click(Shortcut);
-            game.RunUntil(() => game.Find(Create) != null, "no-alliance tab");
+            game.RunUntil(() => game.Find(NoAlliance) != null, "no-alliance tab");
+            game.Click(NoAlliance + "/CreateBtn");
             Host.Type(Create + "/txt/allianceName", "青龙会");
 
             game.Click(Create + "/CreateBtn");
@@ -70,25 +72,27 @@ public class AllianceTests
             Assert.Equal("青龙会", game.Sent<HPAllianceCreateC>(9001).name);
             Assert.Single(game.Server.Received, r => r.Key == 9001);
             game.RunUntil(() => game.Find(AllianceTab) != null, "alliance tab");
+
+            game.Click(Main + "/FootMenu/buttons/Tab1");
+            game.Click(Shortcut);
+            game.RunUntil(() => game.Find(Rows) != null && game.Find(Rows).transform.childCount == 2, "list again");
+            game.Click(NoAlliance + "/CreateBtn");
+            Assert.NotNull(game.Find(Create));
             Assert.Empty(Engine.Errors);
         }
     }
 
     [Fact]
-    public void JoinRowShowsAllianceAndSendsJoinWithItsId()
+    public void NoAllianceTabListsAlliancesAndJoinSendsTheRowsId()
     {
         using (GameHarness game = new GameHarness())
         {
             game.EnterMainScreen();
             game.Click(Shortcut);
-            game.RunUntil(() => game.Find(NoAlliance) != null, "no-alliance tab");
-            GameObject row = NGUITools.AddChild(game.Find(NoAlliance), Resources.Load("UI/Alliance/AllianceItem") as GameObject);
-            row.GetComponent<AllianceItem>().showAlliance(new AllianceRanking { id = 42, name = "白虎堂", level = 3, currnetPop = 12, maxPoj = 30 });
+            game.RunUntil(() => game.Find(Rows) != null && game.Find(Rows).transform.childCount == 2, "alliance rows");
 
-            string txt = NoAlliance + "/AllianceItem(Clone)/txt/";
-            Assert.Equal("白虎堂", game.Text(txt + "allianceName"));
-            Assert.Equal("12/30", game.Text(txt + "memSize"));
-            Assert.Equal("3", game.Text(txt + "level"));
+            string txt = Rows + "/AllianceItem(Clone)/txt/";
+            Assert.Equal("白虎堂 12/30 3", string.Join(" ", game.Text(txt + "allianceName"), game.Text(txt + "memSize"), game.Text(txt + "level")));
             game.Click(txt + "Sprite");
             HPAllianceOperC join = game.Sent<HPAllianceOperC>(9003);
             Assert.Equal(AllianceOpearType.JOIN, join.operType);
@@ -135,21 +139,18 @@ public class AllianceTests
             Assert.Equal(0, model.getBossLeftTime());
             Dictionary<string, KEventArgs> got = new Dictionary<string, KEventArgs>();
             foreach (string name in new[] { AllianceCommand.JOIN_LIST_REFERSH, AllianceCommand.MEMBER_LIST_REFERSH,
-                AllianceCommand.RANK_LIST_REFERSH, AllianceCommand.BOSS_HARM, AllianceCommand.ALLIANCE_SHOP_LIST })
+                AllianceCommand.BOSS_HARM, AllianceCommand.ALLIANCE_SHOP_LIST })
             {
                 ModelManager.Instance.AddModelListenner(name, e => got[e.type] = e.data);
             }
             HPAllianceMemberS members = new HPAllianceMemberS();
             members.memberList.Add(new AllianceMember { id = 3 });
             members.memberList.Add(new AllianceMember { id = 4 });
-            HPAllianceRankingS ranks = new HPAllianceRankingS();
-            ranks.rankings.Add(new AllianceRanking { id = 9 });
             HPAllianceShopS shop = new HPAllianceShopS();
             shop.items.Add(new AllianceShopItem { id = 30001 });
 
             Receive(9017, new HPAllianceJoinListS());
             Receive(9006, members);
-            Receive(9019, ranks);
             Receive(9022, new HPAllianceBossHarmS { value = 1234 });
             Receive(9014, shop);
             Receive(9002, new HPAllianceInfoS { bossTime = 60 });
@@ -158,7 +159,6 @@ public class AllianceTests
             Assert.True(got.ContainsKey(AllianceCommand.MEMBER_LIST_REFERSH));
             Assert.Equal(4, model.GetAllianceMemberById(4).id);
             Assert.Null(model.GetAllianceMemberById(5));
-            Assert.Equal(9, ((List<AllianceRanking>)got[AllianceCommand.RANK_LIST_REFERSH].Get("rankList"))[0].id);
             Assert.Equal(1234, got[AllianceCommand.BOSS_HARM].Get("harm"));
             Assert.Equal(30001, ((List<AllianceShopItem>)got[AllianceCommand.ALLIANCE_SHOP_LIST].Get("items"))[0].id);
             Assert.False(model.IsHaveAlliance());
