@@ -20,10 +20,12 @@ public static class Host
     }
 
     /// <summary>
-    /// What a tap does: the object's UIEventListener, UIButton and UIToggle get "OnClick".
+    /// What a tap does: the object's UIEventListener, UIButton and UIToggle get "OnClick". Like every input, it
+    /// comes after the Start of the scripts made before it.
     /// </summary>
     public static void Click(string path)
     {
+        Engine.StartNew();
         Find(path).SendMessage("OnClick");
     }
 
@@ -32,6 +34,7 @@ public static class Host
     /// </summary>
     public static object Call(string path, string componentAndMethod, params string[] args)
     {
+        Engine.StartNew();
         int dot = componentAndMethod.LastIndexOf('.');
         Component component = Find(path).GetComponent(Engine.FindType(componentAndMethod.Substring(0, dot)));
         string name = componentAndMethod.Substring(dot + 1);
@@ -53,6 +56,7 @@ public static class Host
 
     public static void Type(string path, string text)
     {
+        Engine.StartNew();
         Find(path).GetComponent<UIInput>().value = text;
     }
 

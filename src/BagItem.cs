@@ -21,7 +21,7 @@ public class BagItem : MonoBehaviour
 
     public void InitItem(Item.ItemInfo itemInfo)
     {
-        icon.spriteName = DataManager.Instance.GetData<itemData>(itemInfo.itemId).icon;
+        icon.spriteName = DataManager.Instance.GetData<itemData>(itemInfo.itemId).icon.Split('/')[1].Split('.')[0];
         countLabel.text = itemInfo.count.ToString();
     }
 }

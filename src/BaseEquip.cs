@@ -9,6 +9,6 @@ public class BaseEquip : MonoBehaviour
 
     public void InitItem(Equip.EquipInfo equipInfo)
     {
-        icon.spriteName = DataManager.Instance.GetData<equipData>(equipInfo.equipId).icon;
+        icon.spriteName = DataManager.Instance.GetData<equipData>(equipInfo.equipId).icon.Split('/')[1].Split('.')[0];
     }
 }

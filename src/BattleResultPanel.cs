@@ -1,9 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// The result panel of a quick battle, an offline report or a sweep.
+/// The result panel of a quick battle, an offline report or a sweep; its CloseButton closes it.
 /// </summary>
-public class BattleResultPanel : MonoBehaviour
+public class BattleResultPanel : BaseUIContent
 {
     public UILabel titleLabel;
     public UILabel textLabel;

@@ -50,15 +50,14 @@ public class BattleTests
     }
 
     /// <summary>
-    /// The text of the result panel, which is then closed.
+    /// The text of the result panel, which its CloseButton then closes.
     /// </summary>
     private static string TakePanel(GameHarness game, string name)
     {
         game.RunUntil(() => GameObject.Find("/UI Root/" + name + "(Clone)") != null, name);
-        GameObject panel = GameObject.Find("/UI Root/" + name + "(Clone)");
-        string text = panel.transform.Find("Text").GetComponent<UILabel>().text;
-        UnityEngine.Object.Destroy(panel);
-        game.Frames(1);
+        string text = game.Text("/UI Root/" + name + "(Clone)/Text");
+        game.Click("/UI Root/" + name + "(Clone)/CloseButton");
+        Assert.Null(GameObject.Find("/UI Root/" + name + "(Clone)"));
         return text;
     }
 

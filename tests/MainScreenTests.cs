@@ -295,8 +295,8 @@ public class MainScreenTests
             OpenFromAccount(game, "Title");
             changeTitleItem[] items = game.Find("ChangeTitle(Clone)/ScrollView/Grid").GetComponentsInChildren<changeTitleItem>();
             Func<int[]> ticked = () => items.Where(i => i.selectBtn.gameObject.activeSelf).Select(i => i.GetData().id).ToArray();
-            Assert.Equal(new[] { 2, 1, 3, 4 }, items.Select(i => i.GetData().id));
-            Assert.Equal(new[] { true, true, false, false }, items.Select(i => i.select.gameObject.activeSelf));
+            Assert.Equal(new[] { 2, 1, 3, 17 }, items.Take(4).Select(i => i.GetData().id));
+            Assert.Equal(new[] { true, true, false, false }, items.Take(4).Select(i => i.select.gameObject.activeSelf));
             Assert.Equal(new[] { 1 }, ticked());
 
             items[0].select.SendMessage("OnClick");

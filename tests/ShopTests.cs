@@ -58,12 +58,13 @@ public class ShopTests
         {
             GameObject first = game.Find(Rows + "0");
             OPShopInfoRet one = new OPShopInfoRet { refreshCount = 0 };
-            one.shopItems.Add(new ShopItemInfo { id = 9, itemId = 40102, itemType = 40000, buyDiscont = 10 });
+            one.shopItems.Add(new ShopItemInfo { id = 9, itemId = 88102, itemType = 40000, buyDiscont = 10 });
             game.Server.Push(10002, one);
             game.RunUntil(() => game.Find(Rows + "1") == null, "extra rows hidden");
 
             Assert.Same(first, game.Find(Rows + "0"));
-            Assert.Equal("[00ff00]皮盔", game.Text(Rows + "0/Name"));
+            Assert.Equal("[ff00ff]神剑", game.Text(Rows + "0/Name"));
+            Assert.Equal("sword_2", Sprite(game, Rows + "0/Icon"));
             Assert.Equal("img_210", Sprite(game, Rows + "0/DiscountIcon"));
             Assert.Equal(3, game.Find(Rows.TrimEnd('/')).transform.childCount);
         }

@@ -200,6 +200,10 @@ namespace Servers
             }
         }
 
+        /// <summary>
+        /// The reply's JSON with the copies of its sixth column: "path=field" puts the request's field at
+        /// the path, "path=field@table.column" the column of the data table's row whose id is the field.
+        /// </summary>
         private static object Build(string[] f, object request)
         {
             JsonNode body = JsonNode.Parse(f[4]);
@@ -208,11 +212,20 @@ namespace Servers
                 foreach (string pair in f[5].Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries))
                 {
                     string[] kv = pair.Split('=');
-                    object value = request.GetType().GetField(kv[1]).GetValue(request);
-                    Set(body, kv[0].Split('.'), JsonSerializer.SerializeToNode(value, Json));
+                    string[] source = kv[1].Split('@');
+                    object value = request.GetType().GetField(source[0]).GetValue(request);
+                    JsonNode node = source.Length > 1 ? Lookup(source[1].Split('.'), value.ToString()) : JsonSerializer.SerializeToNode(value, Json);
+                    Set(body, kv[0].Split('.'), node);
                 }
             }
             return body.Deserialize(FindType(f[3]), Json);
+        }
+
+        private static JsonNode Lookup(string[] column, string id)
+        {
+            string[] lines = File.ReadAllLines(Path.Combine(UnityEngine.Resources.Folder, "Data", column[0] + ".txt"));
+            int at = Array.IndexOf(lines[0].Split('\t'), column[1]);
+            return JsonNode.Parse(lines.Select(l => l.Split('\t')).First(cells => cells[0] == id)[at]);
         }
 
         private static void Set(JsonNode node, string[] path, JsonNode value)

@@ -30,19 +30,7 @@ namespace UnityEngine
         public static void Frame()
         {
             time += deltaTime;
-            List<Component> live = new List<Component>();
-            foreach (GameObject root in roots.ToArray())
-            {
-                Collect(root, live);
-            }
-            foreach (Component component in live)
-            {
-                if (!component.started && Runs(component))
-                {
-                    component.started = true;
-                    Call(component, "Start", null);
-                }
-            }
+            List<Component> live = StartNew();
             foreach (Component component in live)
             {
                 if (component.started && Runs(component))
@@ -71,6 +59,25 @@ namespace UnityEngine
                 }
             }
             EndOfFrame();
+        }
+
+        /// <summary>Runs Start for the scripts that have not started, as Unity does before a script takes input; gives the live scripts.</summary>
+        public static List<Component> StartNew()
+        {
+            List<Component> live = new List<Component>();
+            foreach (GameObject root in roots.ToArray())
+            {
+                Collect(root, live);
+            }
+            foreach (Component component in live)
+            {
+                if (!component.started && Runs(component))
+                {
+                    component.started = true;
+                    Call(component, "Start", null);
+                }
+            }
+            return live;
         }
 
         /// <summary>Clears the scene and all running work at once.</summary>
