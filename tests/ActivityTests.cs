@@ -22,7 +22,7 @@ public class ActivityTests
         {
             game.Click(ActivityButton);
         }
-        game.Click(ActivityGrid + "/" + id);
+        Host.Click(ActivityGrid + "/" + id);
         string name = DataManager.Instance.GetData<ActivityMainItemData>(id).datasource + "(Clone)";
         return GameObject.Find("Manager").transform.Cast<Transform>().Last(t => t.name == name).gameObject;
     }
