@@ -43,7 +43,8 @@ public class ApplicationFacade : Facade
         RegisterPackets(typeof(ChatModuleDataSync), 101);
         RegisterPackets(typeof(RoleCommand), (int)Opcode.PROTO_ROLE_CREATE_RET, (int)Opcode.PROTO_ROLE_LIST_PUSH, (int)Opcode.PROTO_ROLE_BAPTIZE_RET,
             (int)Opcode.PROTO_ROLE_REPLACE_RET, (int)Opcode.PROTO_BASIC_INFO_RET, (int)Opcode.PROTO_CHAT_MSG);
-        RegisterPackets(typeof(PlayerInfoCommand), (int)Opcode.LOGIN_RET, (int)Opcode.ROLE_INFO_SYNC);
+        RegisterPackets(typeof(PlayerInfoCommand), (int)Opcode.LOGIN_RET, (int)Opcode.ROLE_INFO_SYNC, (int)Opcode.PLAYER_STATE_SYNC);
+        RegisterPackets(typeof(PlayerStatusCommand), 202);
         RegisterPackets(typeof(ErrorCodeCommand), (int)Opcode.ERROR_CODE);
         RegisterPackets(typeof(ConsumCommand), (int)Opcode.CONSUME_INFO);
         RegisterPackets(typeof(AttributeChangeCommand), (int)Opcode.ATTRIBUTE_CHANGE);

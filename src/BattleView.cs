@@ -13,6 +13,7 @@ public class BattleView : BaseUIContent
     {
         MapView mapView = new MapView(transform.Find("Map View"));
         mapView.SetPlayerStateInfo(GetModel<PlayerBasicInfoModel>().StateInfo);
+        mapView.ShowTimes(GetModel<PlayerBasicInfoModel>().StateInfo.bossFightTimes);
         new EliteView(transform.Find("Elite View"));
         statPanel = transform.Find("Stat Panel").gameObject;
         statLabel = statPanel.transform.Find("Label").GetComponent<UILabel>();

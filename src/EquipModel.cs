@@ -13,6 +13,7 @@ public class EquipModel : BaseModel
     public void addEquip(EquipInfo equip)
     {
         equips[equip.id] = equip;
+        ModelManager.Instance.Dispach("EquipModel.CHECK_BAGFULL");
     }
 
     public void removeEquip(long equipId)

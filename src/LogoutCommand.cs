@@ -2,7 +2,8 @@ using System;
 using PureMVC.Interfaces;
 
 /// <summary>
-/// Closes the connection and the open panels, so that their listeners and mediators go with them.
+/// Closes the connection and the open panels, so that their listeners and mediators go with them, and empties
+/// the models.
 /// </summary>
 public class LogoutCommand : BaseCommand
 {
@@ -13,5 +14,6 @@ public class LogoutCommand : BaseCommand
         {
             UIManager.Instance.HidePanel(type, true);
         }
+        modelManager.ClearModels();
     }
 }

@@ -35,6 +35,14 @@ public class ModelManager
         return (T)model;
     }
 
+    /// <summary>
+    /// Drops every model, so that the next use starts from an empty one.
+    /// </summary>
+    public void ClearModels()
+    {
+        models.Clear();
+    }
+
     public void AddModelListenner(string type, KEventDispatcher<string>.CallBack callBack)
     {
         kDispatcher.AddEventListener(type, callBack);

@@ -4,8 +4,8 @@ using ProtoBuf;
 using PureMVC.Interfaces;
 
 /// <summary>
-/// The login reply and the role syncs: fills the player and role models, then opens role creation for a
-/// player with no role, or the main screen.
+/// The login reply and the role and state syncs: fills the player and role models, then opens role creation
+/// for a player with no role, or the main screen.
 /// </summary>
 public class PlayerInfoCommand : BaseCommand
 {
@@ -52,6 +52,11 @@ public class PlayerInfoCommand : BaseCommand
                     UIManager.Instance.HidePanel(UIManager.UIType.Loading, true);
                     UIManager.Instance.ShowPanel(UIManager.UIType.MainContain);
                 }
+                break;
+            case (int)Opcode.PLAYER_STATE_SYNC:
+                playerInfoModel.StateInfo = Serializer.Deserialize<HPPlayerStateSync>(packet.generateStream());
+                SendNotification("UpdateUserStateInfo", playerInfoModel.StateInfo);
+                SendNotification(BattleNotifications.UPDATE_CHALLENGE_BOSS_TIMES, playerInfoModel.StateInfo.bossFightTimes);
                 break;
         }
     }

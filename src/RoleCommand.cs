@@ -44,6 +44,7 @@ public class RoleCommand : MacroCommand
                 ModelManager.Instance.Dispach(ROLE_REPLACE_M, null);
                 break;
             case (short)Opcode.PROTO_BASIC_INFO_RET:
+                ModelManager.Instance.GetModel<PlayerBasicInfoModel>().SetPlayerInfo(Serializer.Deserialize<PlayerInfo>(packet.generateStream()));
                 ModelManager.Instance.kDispatcher.Dispach(AccountUIContent.REFLASH, null);
                 break;
             //接受聊天信息

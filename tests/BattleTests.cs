@@ -122,7 +122,8 @@ public class BattleTests
             game.Click(Tip + "OKButton");
 
             Assert.Equal(1, game.Sent<HPBuyBossFightTimes>(11005).times);
-            game.RunUntil(() => Player.StateInfo.bossFightBuyTimes == 1, "11006");
+            var login = Player.StateInfo;
+            game.RunUntil(() => Player.StateInfo != login, "130");
             Assert.Equal(6, Player.StateInfo.bossFightTimes);
             Assert.EndsWith("[00ff00]6", game.Text(View + "Map View/Bottom/Times Label"));
 
@@ -214,11 +215,12 @@ public class BattleTests
         {
             DataManager.Instance.GetData<vipPrivilegeData>(1).buyFastFightTimes = 10;
             Player.StateInfo.fastBattleTimes = 0;
-            Player.StateInfo.fastBattleBuyTimes = 1;
             game.Click(View + "Quick Battle Button");
-            Assert.Equal(Fill("@FastBuyTimeMsg", "50", "1", "9"), game.Text(Tip + "Text"));
+            Assert.Equal(Fill("@FastBuyTimeMsg", "30", "1", "10"), game.Text(Tip + "Text"));
             game.Click(Tip + "OKButton");
             Assert.Equal(1, game.Sent<HPFastBattle>(11003).mapId);
+            Assert.StartsWith("用时1小时2分5秒，在新手村战斗9次", TakePanel(game, "Battle Result Panel"));
+            game.RunUntil(() => Player.StateInfo.fastBattleBuyTimes == 1, "130");
 
             Player.StateInfo.fastBattleBuyTimes = 9;
             game.Click(View + "Quick Battle Button");
@@ -238,9 +240,12 @@ public class BattleTests
         using (GameHarness game = OpenBattleTab())
         {
             game.Click(View + "Map Button");
+            Assert.EndsWith("[00ff00]5", game.Text(View + "Map View/Bottom/Times Label"));
             Row(1).transform.Find("Sweep Boss Button").gameObject.SendMessage("OnClick");
             Assert.Equal(1, game.Sent<HPBossWipe>(11007).mapId);
             Assert.Equal("扫荡获得经验500，等级从1升到2，获得金币300", TakePanel(game, "Sweep Boss Result Panel"));
+            game.RunUntil(() => game.Text(View + "Map View/Bottom/Times Label").EndsWith("[00ff00]4"), "130");
+            Assert.Equal(4, Player.StateInfo.bossFightTimes);
 
             Deliver(11008, new HPBossWipeRet { award = new BattleAward { exp = 5, coin = 6 }, fromLevel = 3, fromLevelSpecified = true });
             Assert.Equal("扫荡获得经验5，金币6", TakePanel(game, "Sweep Boss Result Panel"));

@@ -112,8 +112,11 @@ public class MainScreenTests
         using (GameHarness game = Enter())
         {
             EquipModel equips = ModelManager.Instance.GetModel<EquipModel>();
-            equips.addEquip(new EquipInfo { id = 1, equipId = 20101 });
-            equips.addEquip(new EquipInfo { id = 2, equipId = 20102 });
+            Info.equipBagSize = 2;
+            HPEquipInfoSync sync = new HPEquipInfoSync();
+            sync.equipInfos.AddRange(new[] { new EquipInfo { id = 1, equipId = 20101 }, new EquipInfo { id = 2, equipId = 20102 }, new EquipInfo { id = 3, equipId = 20102 } });
+            game.Server.Push((int)Opcode.EQUIP_INFO_SYNC, sync);
+            game.RunUntil(() => game.Find(Tabs + "Tab4/Full_mc") != null, "bag full");
             RoleInfo mercenary = new RoleInfo { roleId = 2, type = 2, equips = { new RoleEquip { part = 1, equipId = 1 } } };
             ModelManager.Instance.GetModel<RoleModel>().AddRoleInfo(mercenary);
 
@@ -124,8 +127,6 @@ public class MainScreenTests
             equips.CheckNewEquip();
             Assert.NotNull(game.Find(Main + "Button6/new_mc"));
 
-            Info.equipBagSize = 1;
-            ModelManager.Instance.Dispach("EquipModel.CHECK_BAGFULL");
             Assert.NotNull(game.Find(Tabs + "Tab4/Full_mc"));
             equips.swapEquip(2);
             ModelManager.Instance.Dispach("RefreshEquipBagShow");
@@ -282,6 +283,7 @@ public class MainScreenTests
             game.Click("ChangeSigin(Clone)/OKButton");
             Assert.Equal("你好", game.Sent<HPChangeSignature>(6011).signature);
             Assert.Null(game.Find("ChangeSigin(Clone)"));
+            game.RunUntil(() => game.Text(Account + "RoleInfo/Signature") == "你好", "128");
         }
     }
 
@@ -331,6 +333,10 @@ public class MainScreenTests
             game.Click(Hook + "OKButton");
             HPSysSetting sent = game.Sent<HPSysSetting>(201);
             Assert.Equal(new[] { 12, 1, 0, 1, 1, 1 }, new[] { sent.autoSellEquip, sent.chatClose, sent.musicOn, sent.soundOn, sent.showArea, sent.wipeBoss });
+            game.RunUntil(() => Info.sellEquip == 12, "202");
+            game.Click(Account + "Buttons/HookSetting");
+            Assert.Equal(new[] { false, false, true, true, false }, sells.Select(s => game.Find(Hook + "up/" + s + "/button/Sprite") != null));
+            Assert.NotNull(game.Find(Hook + "down/musicOpen/sprite"));
         }
     }
 

@@ -202,6 +202,10 @@ public class StartTests
             TGameSDK.TGameSDKCallBackInc.Logout();
             game.Frames(2);
             Assert.True(startup == GameObject.Find("Startup"));
+
+            game.Enter();
+            game.RunUntil(() => ModelManager.Instance.GetModel<PlayerBasicInfoModel>().IsInit, "login reply");
+            Assert.NotNull(game.Find("CreateRoleContent(Clone)"));
         }
     }
 

@@ -1,4 +1,4 @@
-// Opcodes the code names without a number, and the role-creation status CODE_EXIST.
+// Opcodes the code names without a number, the player state sync's, and the role-creation status CODE_EXIST.
 public enum Opcode
 {
     CODE_EXIST = 1,
@@ -11,6 +11,7 @@ public enum Opcode
     ATTRIBUTE_CHANGE = 127,
     PROTO_BASIC_INFO_RET = 128,
     PROTO_CHAT_MSG = 129,
+    PLAYER_STATE_SYNC = 130,
 
     PROTO_ROLE_CREATE = 220,
     PROTO_ROLE_CREATE_RET = 221,
