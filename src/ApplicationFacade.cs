@@ -49,6 +49,8 @@ public class ApplicationFacade : Facade
         RegisterPackets(typeof(ConsumCommand), (int)Opcode.CONSUME_INFO);
         RegisterPackets(typeof(AttributeChangeCommand), (int)Opcode.ATTRIBUTE_CHANGE);
         RegisterPackets(typeof(EquipInfoCommand), (int)Opcode.EQUIP_INFO_SYNC);
+        RegisterPackets(typeof(ItemInfoCommand), (int)Opcode.ITEM_INFO_SYNC);
+        RegisterPackets(typeof(ItemOprCommand), 3002);
         RegisterPackets(typeof(MissionCommand), (int)Opcode.MISSION_LIST);
         RegisterPackets(typeof(SkillCommand), (int)Opcode.SKILL_INFO_SYNC);
         RegisterPackets(typeof(SkillSyncCommand), (int)Opcode.SKILL_SYNC);

@@ -39,6 +39,11 @@ public class ItemModel : BaseModel
         return items.TryGetValue(itemId, out info) ? info.count : 0;
     }
 
+    public ICollection<ItemInfo> getItems()
+    {
+        return items.Values;
+    }
+
     public ItemInfo getItemInfo(int itemId)
     {
         ItemInfo info;

@@ -12,6 +12,8 @@ using Xunit;
 public class ItemEquipSkillTests
 {
     private const string Notice = "Notice(Clone)/Label";
+    private const string Main = "MainContain(Clone)/MainContain/";
+    private const string Row = Main + "Content4/BagView(Clone)/Scroll View/Grid/";
 
     private static GameHarness Enter()
     {
@@ -39,18 +41,6 @@ public class ItemEquipSkillTests
             });
         }
         return seen;
-    }
-
-    private static GameObject Pop(object popup, params object[] pairs)
-    {
-        GameObject go = popup as GameObject ?? AssetManager.GetInstances().GetGameObject((string)popup);
-        Params param = new Params();
-        for (int i = 0; i < pairs.Length; i += 2)
-        {
-            param.Set((string)pairs[i], pairs[i + 1]);
-        }
-        UIManager.Instance.PopUI(go, param);
-        return go;
     }
 
     private static List<T> Sent<T>(GameHarness game, int opcode, int count)
@@ -156,78 +146,84 @@ public class ItemEquipSkillTests
     }
 
     [Fact]
-    public void ToolUseActsByItemType()
+    public void BagRowsUseItemsByTypeAndRedraw()
     {
         using (GameHarness game = Enter())
         {
             const string submit = "ToolUse(Clone)/bt_submit", cancel = "ToolUse(Clone)/bt_cancel";
-            GameObject pop = Pop(UIManager.POP_Path[UIManager.PopName.ToolUse], "itemInfo", new ItemInfo { itemId = 88004 });
+            game.Server.Push((int)Opcode.ITEM_INFO_SYNC, new HPItemInfoSync { itemInfos = { new ItemInfo { itemId = 88003, count = 4 }, new ItemInfo { itemId = 88007, count = 1 } } });
+            game.Click(Main + "FootMenu/buttons/Tab4");
+            game.RunUntil(() => game.Find(Row + "88007") != null, "bag rows");
+            game.Click(Row + "88004");
             Assert.Equal("合成", game.Text(submit + "/Label"));
             game.Click(submit);
-            Pop(pop, "itemInfo", new ItemInfo { itemId = 88006 });
+            game.Click(Row + "88006");
             Assert.Equal("领取", game.Text(submit + "/Label"));
             game.Click(submit);
-            Pop(pop, "itemInfo", new ItemInfo { itemId = 88005 });
+            game.Click(Row + "88005");
             Assert.Equal("打开一个", game.Text(submit + "/Label"));
             Assert.Equal("打开十个", game.Text(cancel + "/Label"));
             game.Click(cancel);
             game.Click(submit);
             Assert.Equal(new[] { "88004x10", "88006x1", "88005x10", "88005x1" },
                 Sent<ItemOpr.HPItemUse>(game, 3001, 4).ConvertAll(s => s.itemId + "x" + s.itemCount));
+            game.RunUntil(() => game.Text(Row + "88005/Count") == "1", "bag redraw");
+            Assert.Equal(new[] { "10", "2" }, new[] { game.Text(Row + "88004/Count"), game.Text(Row + "88006/Count") });
 
-            Pop(pop, "itemInfo", new ItemInfo { itemId = 88003 });
+            game.Click(Row + "88003");
             Assert.Null(game.Find(submit) ?? game.Find(cancel));
-            Pop(pop, "itemInfo", new ItemInfo { itemId = 88007 });
+            game.Click(Row + "88007");
             game.Click(submit);
             Assert.NotNull(game.Find("BookSynthesisView(Clone)"));
         }
     }
 
     [Fact]
-    public void GemLevelUpShowsCostAndFollowsEvents()
+    public void GemLevelUpFromBagFollowsSyncAndReplies()
     {
         using (GameHarness game = Enter())
         {
-            ItemInfo info = new ItemInfo { itemId = 88001, count = 1, exp = 30 };
-            Model<ItemModel>().addItem(info);
-            Model<ItemModel>().addItem(new ItemInfo { itemId = 88003, count = 1 });
-            Pop(UIManager.POP_Path[UIManager.PopName.ToolUse], "itemInfo", info);
+            game.Click(Main + "FootMenu/buttons/Tab4");
+            game.Click(Row + "88001");
             game.Click("ToolUse(Clone)/bt_submit");
             const string gem = "GemLevelUp(Clone)/";
             Assert.Equal("30/120", game.Text(gem + "cost/expLevelInfo"));
-            Assert.Equal("金币1000(当前拥有：20000)\n打磨石 2个(当前拥有1)", game.Text(gem + "cost/costInfo"));
+            Assert.Equal("金币1000(当前拥有：20000)\n打磨石 2个(当前拥有0)", game.Text(gem + "cost/costInfo"));
+
+            game.Server.Push((int)Opcode.ITEM_INFO_SYNC, new HPItemInfoSync { itemInfos = { new ItemInfo { itemId = 88001, count = 1, exp = 90 }, new ItemInfo { itemId = 88003, count = 1 } } });
+            game.RunUntil(() => game.Text(gem + "cost/expLevelInfo") == "90/120", "item sync");
+            Assert.EndsWith("(当前拥有1)", game.Text(gem + "cost/costInfo"));
+            game.Server.Push(3002, new ItemOpr.HPItemUseRet { itemId = 88005 });
+            game.Server.Push(3002, new ItemOpr.HPItemUseRet { itemId = 88001 });
+            game.RunUntil(() => game.Text(Notice) != "", "level-up failure");
             game.Click(gem + "LevelUpButton");
             Assert.Equal(1, Sent<ItemOpr.HPItemUse>(game, 3001, 1)[0].itemCount);
-
-            info.exp = 90;
-            ModelManager.Instance.Dispach(ItemModel.REFRESH_ITEM, new KEventArgs());
-            Assert.Equal("90/120", game.Text(gem + "cost/expLevelInfo"));
-            ModelManager.Instance.Dispach(ItemModel.LEVEL_UP_FAIL, new KEventArgs());
-            KEventArgs success = new KEventArgs();
-            success.Set("ID", 88002);
-            ModelManager.Instance.Dispach(ItemModel.LEVEL_UP_SUCCESS, success);
+            game.RunUntil(() => game.Find(gem + "content/BagItem/Icon").GetComponent<UISprite>().spriteName == "gem_2", "level-up");
             Assert.Equal("宝石升级失败！\n宝石升级成功！", game.Text(Notice));
-            Assert.Equal("gem_2", game.Find(gem + "content/BagItem/Icon").GetComponent<UISprite>().spriteName);
+            Assert.Null(game.Find(Row + "88001"));
         }
     }
 
     [Fact]
-    public void SpecialItemBuildsOnlyWithEnoughPoints()
+    public void SmeltRowsBuildOnlyWithEnoughPoints()
     {
         using (GameHarness game = Enter())
         {
-            const string item = "SpecialItem(Clone)/";
-            SpecialItem view = Pop("UI/Smelt/SpecialItem").GetComponent<SpecialItem>();
-            godlyEquipData godly = DataManager.Instance.GetData<godlyEquipData>(88102);
-            view.InitItem(new EquipInfo { equipId = 88103, godlyAttrId2 = 7 }, godly);
-            Assert.Equal("防御50", game.Text(item + "Attribute"));
-            view.InitItem(new EquipInfo { equipId = 88102, godlyAttrId2 = 7, starLevel2 = 2 }, godly);
+            game.Click(Main + "Content1/MainPageView(Clone)/middle_buttons/Ronglian");
+            game.Click("TipPanel(Clone)/OKButton");
+            const string item = "SmeltView(Clone)/Scroll View/Grid/88102/";
             Assert.Equal("Lv20 神剑", game.Text(item + "LevelAndName"));
             Assert.Equal("武器", game.Text(item + "PartName"));
             Assert.Equal("伤害：300 - 400", game.Text(item + "Attribute"));
+            Assert.Equal("", game.Text(item + "Godly"));
+            SpecialItem view = game.Find(item + "BuildButton").transform.parent.GetComponent<SpecialItem>();
+            godlyEquipData godly = DataManager.Instance.GetData<godlyEquipData>(88102);
+            view.InitItem(new EquipInfo { equipId = 88103 }, godly);
+            Assert.Equal("防御50", game.Text(item + "Attribute"));
+            view.InitItem(new EquipInfo { equipId = 88102, godlyAttrId2 = 7, starLevel2 = 2 }, godly);
             Assert.Equal("暴击+15%\n", game.Text(item + "Godly"));
 
-            Model<PlayerBasicInfoModel>().setReputationValue(1000);
+            List<string> seen = Record("RefreshEquipBagShow");
             Model<PlayerBasicInfoModel>().setSmeltValue(7999);
             game.Click(item + "BuildButton");
             Assert.Equal("打造神装需要1000声望和8000熔炼值，确定打造吗？", game.Text("TipPanel(Clone)/Text"));
@@ -237,6 +233,7 @@ public class ItemEquipSkillTests
             game.Click(item + "BuildButton");
             game.Click("TipPanel(Clone)/OKButton");
             Assert.Equal(88102, Sent<HPEquipSpecialCreate>(game, 5029, 1)[0].cfgId);
+            game.RunUntil(() => seen.Count == 1, "built");
         }
     }
 
@@ -269,36 +266,31 @@ public class ItemEquipSkillTests
         {
             List<string> seen = Record(RoleModel.REFRESH_ROLE);
             HPSkillInfoSync infos = new HPSkillInfoSync();
-            infos.skillInfos.AddRange(new[] { new SkillInfo { id = 101, roleId = 1 }, new SkillInfo { id = 102, roleId = 1 } });
+            infos.skillInfos.AddRange(new[] { new SkillInfo { id = 101, roleId = 2 }, new SkillInfo { id = 102, roleId = 2 } });
             game.Server.Push((int)Opcode.SKILL_INFO_SYNC, infos);
-            game.Server.Push((int)Opcode.SKILL_SYNC, new HPSkillInfo { roleId = 1, skillId1 = { 101 } });
+            game.Server.Push((int)Opcode.SKILL_SYNC, new HPSkillInfo { roleId = 2, skillId1 = { 101 } });
             game.RunUntil(() => seen.Count == 1, "carried skills");
-            game.Server.Push((int)Opcode.SKILL_SYNC, new HPSkillInfo { roleId = 1, skillId1 = { 102 } });
+            game.Server.Push((int)Opcode.SKILL_SYNC, new HPSkillInfo { roleId = 2, skillId1 = { 102 } });
             game.RunUntil(() => seen.Count == 2, "carried again");
 
             SkillModel skills = Model<SkillModel>();
-            Assert.Equal(new[] { 101, 102 }, skills.getSkilsByRoleId(1).ConvertAll(s => s.id));
-            Assert.Equal(new[] { 102 }, skills.getSkillsByRoleId("s11"));
+            Assert.Equal(new[] { 101, 102 }, skills.getSkilsByRoleId(2).ConvertAll(s => s.id));
+            Assert.Equal(new[] { 102 }, skills.getSkillsByRoleId("s12"));
         }
     }
 
     [Fact]
-    public void ChangeSkillStopsAtAllowedNumber()
+    public void SkillBagsOpenChangeSkillUpToTheirCount()
     {
         using (GameHarness game = Enter())
         {
-            foreach (int id in new[] { 101, 102, 103 })
-            {
-                Model<SkillModel>().addSkill(new SkillInfo { id = id, roleId = 1 });
-            }
-            Model<SkillModel>().updataRoleSkill("s11", new List<int> { 101 });
-            string path = UIManager.POP_Path[UIManager.PopName.ChangeSkill], grid = "ChangeSkill(Clone)/Container/Scroll/Grid/";
-            Pop(path, "skillnum", 2, "skiltype", 1, "hasopennum", 1);
-            Assert.NotNull(game.Find(grid + "0/Select"));
-
-            game.Click(grid + "1");
-            game.Click(grid + "2");
+            const string bags = Main + "Content5/SkillView(Clone)/", grid = "ChangeSkill(Clone)/Container/Scroll/Grid/";
+            game.Click(Main + "FootMenu/buttons/Tab5");
+            game.Click(bags + "Bag1");
+            Assert.Equal("人物等级LV1可以装备2个技能", game.Text("ChangeSkill(Clone)/Container/Desc"));
             Assert.NotNull(game.Find(grid + "1/Select"));
+
+            game.Click(grid + "2");
             Assert.Null(game.Find(grid + "2/Select"));
             game.Click(grid + "0");
             game.Click(grid + "2");
@@ -308,7 +300,7 @@ public class ItemEquipSkillTests
             Assert.Equal(new[] { 1, 1 }, new[] { carry.roleId, carry.skillBagId });
             Assert.Null(game.Find("ChangeSkill(Clone)"));
 
-            Pop(path, "skillnum", 1, "skiltype", 2, "hasopennum", 0);
+            game.Click(bags + "Bag2");
             game.Frames(1);
             Assert.Equal("5级开启更换技能！", game.Text(Notice));
             Assert.Null(game.Find("ChangeSkill(Clone)"));

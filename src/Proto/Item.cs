@@ -1,4 +1,5 @@
-// Item packets: one owned item and one reward item.
+// Item packets: one owned item, the sync of owned items and one reward item.
+using System.Collections.Generic;
 using ProtoBuf;
 
 namespace Item
@@ -14,6 +15,13 @@ namespace Item
         public int count;
         [ProtoMember(4)]
         public int exp;
+    }
+
+    [ProtoContract]
+    public class HPItemInfoSync
+    {
+        [ProtoMember(1)]
+        public List<ItemInfo> itemInfos = new List<ItemInfo>();
     }
 
     [ProtoContract]

@@ -1,4 +1,4 @@
-// Opcodes the code names without a number, the player state sync's, and the role-creation status CODE_EXIST.
+// Opcodes the code names without a number, the player state and item syncs', and the role-creation status CODE_EXIST.
 public enum Opcode
 {
     CODE_EXIST = 1,
@@ -29,4 +29,5 @@ public enum Opcode
     CONTINUE_PAY = 308,
     PROTO_CODE_INIT = 309,
     RECHARGE_INFO_RET = 310,
+    ITEM_INFO_SYNC = 311,
 }
