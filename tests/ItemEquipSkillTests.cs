@@ -172,7 +172,12 @@ public class ItemEquipSkillTests
 
             game.Click(Row + "88003");
             Assert.Null(game.Find(submit) ?? game.Find(cancel));
+            GameObject used = game.Find("ToolUse(Clone)");
+            game.Click("ToolUse(Clone)/CloseButton");
+            game.Frames(1);
+            Assert.Null(game.Find("ToolUse(Clone)"));
             game.Click(Row + "88007");
+            Assert.NotSame(used, game.Find("ToolUse(Clone)"));
             game.Click(submit);
             Assert.NotNull(game.Find("BookSynthesisView(Clone)"));
         }
@@ -201,6 +206,13 @@ public class ItemEquipSkillTests
             game.RunUntil(() => game.Find(gem + "content/BagItem/Icon").GetComponent<UISprite>().spriteName == "gem_2", "level-up");
             Assert.Equal("宝石升级失败！\n宝石升级成功！", game.Text(Notice));
             Assert.Null(game.Find(Row + "88001"));
+
+            game.Click(gem + "CloseButton");
+            List<string> seen = Record(ItemModel.LEVEL_UP_SUCCESS);
+            game.Server.Push(3002, new ItemOpr.HPItemUseRet { itemId = 88002, levelUpItemId = 88001 });
+            game.RunUntil(() => seen.Count == 1, "later level-up");
+            Assert.Null(game.Find("GemLevelUp(Clone)"));
+            Assert.Equal("宝石升级失败！\n宝石升级成功！", game.Text(Notice));
         }
     }
 
