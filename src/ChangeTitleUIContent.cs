@@ -97,7 +97,7 @@ public class ChangeTitleUIContent : BaseUIContent
 	/// </summary>
 	public override void hide ()
 	{
-
+		ModelManager.Instance.RemoveModelListener ("PLAYERTITLE_SYN_M", OnTitleSync);
 	}
 
 	/// <summary>
@@ -111,8 +111,8 @@ public class ChangeTitleUIContent : BaseUIContent
 
 		Debug.Log ("---------select----------" + selectTitleId);
 
-		// The unearned count is 22 minus the number of earned titles.
-		topText.text = "我的称号已达成：" + titleList.Count + "个：（未达成：" + (22 - titleList.Count) + "个)";
+		// The unearned count is the number of titles in the table minus the number of earned titles.
+		topText.text = "我的称号已达成：" + titleList.Count + "个：（未达成：" + (DataManager.Instance.GetAllData<PlayerTitleData> ().Count - titleList.Count) + "个)";
 		listScrollViewItem ();
 	}
 

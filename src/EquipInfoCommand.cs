@@ -33,9 +33,9 @@ public class EquipInfoCommand : MacroCommand
 						CoolTimeManager.Instance.addsCoolTime(1.0f, CheckNewEquip);//延迟一秒检查新装备
 						ModelManager.Instance.kDispatcher.Dispach("EquipModel.EQUIP_INFO_SYNC_M");
                 }
-                catch (Exception)
+                catch (Exception e)
                 {
-                        Debug.Log (string.Empty);
+                        Debug.LogError (e.ToString());
                 }
                 finally
                 {

@@ -107,8 +107,7 @@ public class HookSetting : BaseUIContent
 	/// </summary>
 	public override void hide ()
 	{
-      
-    
+		ModelManager.Instance.kDispatcher.RemoveEventListener ("PlayerStatusCommand", this.Reflash);
 	}
 
 	/// <summary>

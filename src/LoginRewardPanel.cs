@@ -124,9 +124,11 @@ public class LoginRewardPanel : KUIContent
 			if(gotid.Contains(i))
 			{
 				Transform tran = grid.transform.FindChild(i.ToString());
-				// Unlike ShowReward there is no null check, so a claimed day with no row throws
-				// here.
-				tran.GetComponent<ActivityItem>().SetIsHaveGetReward();
+				// As in ShowReward, a day beyond the configured rows finds no child and is skipped.
+				if (tran != null)
+				{
+					tran.GetComponent<ActivityItem>().SetIsHaveGetReward();
+				}
 			}
 		}	
 	}

@@ -222,7 +222,7 @@ public class MainContain : BaseUIContent {
         //佣兵
         foreach (Player.RoleInfo roleInfo in role.RoleInfos)
         {
-            if (roleInfo.roleId != role.mainRole.roleId)
+            if (role.mainRole == null || roleInfo.roleId != role.mainRole.roleId)
             {
                 newInfo = model.GetNewInfoById(roleInfo.roleId);
                 for (int j = 0; j < MercenaryContent.EquipIDs.Length; j++)
@@ -244,6 +244,11 @@ public class MainContain : BaseUIContent {
                             mercenaryNewMC.SetActive(false);
                         }
                     }
+                }
+                // One mercenary with new equipment is enough; a later one must not turn the badge off.
+                if (mercenaryNewMC.activeSelf)
+                {
+                    break;
                 }
             }
         }

@@ -109,12 +109,13 @@ public class MapItem : BaseUIContent
 		}
 		
 		// VIP players can challenge the newest map and sweep the others; non-VIP players can only
-		// challenge. The VIP branch never hides a button, so a button shown earlier stays visible.
+		// challenge. The newest map hides a sweep button shown while it was an older map.
 		if (VipLevel >= 1)
 		{
 			if (this.data.id == newMapId)
 			{
 				challengeBossButton.gameObject.SetActive(true);
+				sweepBossButton.gameObject.SetActive(false);
 			}
 			else
 			{

@@ -36,13 +36,21 @@ public class PublicNotice : KUIContent
         yield return www;
 
         // Only a "0" code fills the labels, and then only from the first notice in noticelist;
-        // other codes leave the text unchanged.
+        // no reply, other codes and an empty list leave the text unchanged.
         var Data = (Hashtable)MiniJSON.MiniJSON.jsonDecode(www.text);
+        if (Data == null)
+        {
+            yield break;
+        }
         string code = Data["code"].ToString();
         if ("0" == Data["code"].ToString())
         {
             Hashtable con = (Hashtable)Data["content"];
             ArrayList list = (ArrayList)con["noticelist"];
+            if (list.Count == 0)
+            {
+                yield break;
+            }
             Hashtable item = (Hashtable)list[0];
             title.text = item["title"].ToString();
             content.text = item["content"].ToString();

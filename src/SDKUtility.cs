@@ -93,7 +93,8 @@ public class SDKUtility : MonoBehaviour
         WWW www = new WWW(_url);  //url 下载。  
         yield return www;
         Hashtable data = (Hashtable)MiniJSON.MiniJSON.jsonDecode(www.text);
-        String code = data["code"].ToString();
+        // No reply, or one that is not JSON, counts as POST_ERROR (-5), as in each reply below.
+        String code = data == null ? "-5" : data["code"].ToString();
         if (code == "0")
         {
             Hashtable content = (Hashtable)data["content"];
@@ -129,7 +130,7 @@ public class SDKUtility : MonoBehaviour
         Hashtable serverData = (Hashtable)MiniJSON.MiniJSON.jsonDecode(www.text);
         Debug.Log("postServerList");
         Debug.Log(www.text);
-        String code = serverData["code"].ToString();
+        String code = serverData == null ? "-5" : serverData["code"].ToString();
         if (code == "0")
         {
             KEventArgs args = new KEventArgs();
@@ -165,7 +166,7 @@ public class SDKUtility : MonoBehaviour
         yield return www;
         Hashtable data = (Hashtable)MiniJSON.MiniJSON.jsonDecode(www.text);
 
-        String code = data["code"].ToString();
+        String code = data == null ? "-5" : data["code"].ToString();
         Debug.Log("----receive order data------" + www.text);
         if (code == "0")
         {
@@ -206,7 +207,7 @@ public class SDKUtility : MonoBehaviour
         WWW www = new WWW(_url);  //url 下载。  
         yield return www;
         Hashtable data = (Hashtable)MiniJSON.MiniJSON.jsonDecode(www.text);
-        String code = data["code"].ToString();
+        String code = data == null ? "-5" : data["code"].ToString();
         if (code == "0")
         {
 
@@ -259,7 +260,7 @@ public class SDKUtility : MonoBehaviour
         Hashtable data = (Hashtable)MiniJSON.MiniJSON.jsonDecode(www.text);
         Debug.Log("postInvitecard");
         Debug.Log(www.text);
-        String code = data["code"].ToString();
+        String code = data == null ? "-5" : data["code"].ToString();
         if (code == "0")
         {
             KEventArgs args = new KEventArgs();

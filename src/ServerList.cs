@@ -95,6 +95,7 @@ public class ServerList : KUIContent
 		Hashtable login = content["lastlogin"] as Hashtable;
 		if(login!=null)
 		{
+			recentServerIds.Add(int.Parse(login["id"].ToString()));
 			lastLoginServerList.gameObject.SetActive(true);
 			serverList.transform.localPosition = new Vector3(1,221,0);
 		}
@@ -104,6 +105,7 @@ public class ServerList : KUIContent
 			serverList.transform.localPosition = new Vector3(1,370,0);
 		}
 		refreshList(allServerGrid,allServerList);
+		refreshList(recentGrid,allServerList.FindAll(s => recentServerIds.Contains(int.Parse(s.serverId))));
 	}
 
 	/// <summary>

@@ -40,7 +40,7 @@ public class ShopCommand : MacroCommand
                     break;
             }
         }
-        catch (Exception) { }
+        catch (Exception e) { UnityEngine.Debug.LogError(e.ToString()); }
 	}
     
 }

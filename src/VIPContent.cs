@@ -53,6 +53,7 @@ public class VIPContent : KUIContent
         // Level 15 counts as the top level: a full bar and no next-level target.
         if (playerVipLevel == 15)
         {
+            VIPLevel.text = "VIP" + playerVipLevel;
             VIPLabel1.text = "VIP等级已达到最大等级";
             VIPLabel2.text = "VIP" + playerVipLevel;
             VIPLabel3.text = "VIP" + playerVipLevel;

@@ -19,7 +19,7 @@ public class GameHarness : IDisposable
         Reset();
         Server = new GameServer(0, replyTable ?? Path.Combine(AppContext.BaseDirectory, "replies.txt"));
         Server.Start();
-        SignIn = new SignInServer(0, Server.Port);
+        SignIn = new SignInServer(0, Server);
         SignIn.Start();
         WWW.Redirects["game-api.example"] = "127.0.0.1:" + SignIn.Port;
         WWW.Redirects["notice.example"] = "127.0.0.1:" + SignIn.Port;

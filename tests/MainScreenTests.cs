@@ -66,6 +66,11 @@ public class MainScreenTests
         return game;
     }
 
+    private static bool Listens(string type, object target, string method)
+    {
+        return ModelManager.Instance.kDispatcher.HasEventListener(type, (KEventDispatcher<string>.CallBack)Delegate.CreateDelegate(typeof(KEventDispatcher<string>.CallBack), target, method));
+    }
+
     private static void OpenFromAccount(GameHarness game, string button)
     {
         game.Click(Btns + "Account");
@@ -124,6 +129,9 @@ public class MainScreenTests
             Assert.NotNull(game.Find(Tabs + "Tab3/new_mc"));
             Assert.Null(game.Find(Main + "Button6/new_mc"));
             equips.removeEquip(1);
+            equips.CheckNewEquip();
+            Assert.NotNull(game.Find(Main + "Button6/new_mc"));
+            ModelManager.Instance.GetModel<RoleModel>().AddRoleInfo(new RoleInfo { roleId = 3, type = 2, equips = { new RoleEquip { part = 1, equipId = 2 } } });
             equips.CheckNewEquip();
             Assert.NotNull(game.Find(Main + "Button6/new_mc"));
 
@@ -310,7 +318,9 @@ public class MainScreenTests
             Assert.Equal(new[] { 1 }, ticked());
             items[0].select.SendMessage("OnClick");
             Assert.Equal(new[] { 2 }, ticked());
+            ChangeTitleUIContent popup = game.Find("ChangeTitle(Clone)").GetComponent<ChangeTitleUIContent>();
             game.Click("ChangeTitle(Clone)/OKButton");
+            Assert.False(Listens("PLAYERTITLE_SYN_M", popup, "OnTitleSync"));
             Assert.Equal(2, Info.titleId);
             Assert.Equal(2, game.Sent<PlayerTitle.ChooseTitleId>(206).titleId);
         }
@@ -330,7 +340,9 @@ public class MainScreenTests
             game.Click(Hook + "up/purple/button");
             game.Click(Hook + "down/chatClose");
             game.Click(Hook + "down/musicOpen");
+            HookSetting popup = game.Find("HookSetting(Clone)").GetComponent<HookSetting>();
             game.Click(Hook + "OKButton");
+            Assert.False(Listens("PlayerStatusCommand", popup, "Reflash"));
             HPSysSetting sent = game.Sent<HPSysSetting>(201);
             Assert.Equal(new[] { 12, 1, 0, 1, 1, 1 }, new[] { sent.autoSellEquip, sent.chatClose, sent.musicOn, sent.soundOn, sent.showArea, sent.wipeBoss });
             game.RunUntil(() => Info.sellEquip == 12, "202");
@@ -365,6 +377,7 @@ public class MainScreenTests
             Info.vipLevel = 15;
             game.Click(Account + "Buttons/VIP");
             Assert.Equal("VIP等级已达到最大等级", game.Text(Vip + "midel/VIPLabel1"));
+            Assert.Equal("VIP15", game.Text(Vip + "up/VIPLevel"));
             Assert.Equal(1f, game.Find(Vip + "midel/progress/progressBar").transform.localScale.x);
         }
     }

@@ -30,13 +30,18 @@ public class StartTests
     }
 
     [Fact]
-    public void SignInErrorCodeShowsItsTextAsNotice()
+    public void SignInErrorCodeOrNoReplyShowsItsTextAsNotice()
     {
         using (GameHarness game = new GameHarness())
         {
             TGameSDK.SCURITYCODE = "NOT_THE_KEY";
             game.RunUntil(() => game.Find("Notice(Clone)") != null && game.Text(Notice) == "渠道签名异常", "sign error notice");
             Assert.Null(game.Find("ServerList(Clone)"));
+        }
+        using (GameHarness game = new GameHarness())
+        {
+            game.SignIn.Stop();
+            game.RunUntil(() => game.Find("Notice(Clone)") != null && game.Text(Notice) == "提交错误，请检查网络连接", "network notice");
         }
     }
 
@@ -192,6 +197,7 @@ public class StartTests
             game.Click("MainContain(Clone)/MainContain/Content1/MainPageView(Clone)/Head_buttons/buttons_s/Account");
             game.Click("AccountView(Clone)/Buttons/Logout");
             game.RunUntil(() => game.Find(GameHarness.ServerItemPath) != null, "login again");
+            Assert.NotNull(game.Find("ServerList(Clone)/Container/lastLoginList/serverScroller/Grid/ServerItem(Clone)"));
 
             Assert.False(TGameSDK.IsLogined);
             Assert.False(PacketManager.getInstance().IsConnected);

@@ -16,7 +16,7 @@ namespace Servers
             }
             GameServer game = new GameServer(Setting("GAME_PORT", 8702), table);
             game.Start();
-            SignInServer signIn = new SignInServer(Setting("SIGNIN_PORT", 8701), game.Port);
+            SignInServer signIn = new SignInServer(Setting("SIGNIN_PORT", 8701), game);
             signIn.Start();
             Console.WriteLine("sign-in http://127.0.0.1:" + signIn.Port + "/api2/  game 127.0.0.1:" + game.Port);
             string line;

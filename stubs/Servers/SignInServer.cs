@@ -18,7 +18,7 @@ namespace Servers
     {
         public List<string> SignKeys = new List<string> { "YOUR_SECURITY_CODE", "YOUR_SIGN_KEY" };
         public string ServerName = "测试一区";
-        public int GamePort;
+        public GameServer Game;
         public List<string> BetaCodes = new List<string> { "BETA2026" };
         public Dictionary<string, string> InviteCards = new Dictionary<string, string> { { "GIFT2026", "[{\"itemType\":1,\"itemId\":30101,\"itemCount\":5},{\"itemType\":1,\"itemId\":21001,\"itemCount\":10}]" } };
         public string NoticeTitle = "游戏公告";
@@ -38,10 +38,10 @@ namespace Servers
 
         public int Port { get; private set; }
 
-        public SignInServer(int port, int gamePort)
+        public SignInServer(int port, GameServer game)
         {
             Port = port;
-            GamePort = gamePort;
+            Game = game;
         }
 
         public void Start()
@@ -139,8 +139,14 @@ namespace Servers
                     sessions[id] = user;
                     return Ok(new { sessionid = id, account_id = accounts[user], username = user });
                 case "user/list":
-                    var area = new { id = "1", name = ServerName, sockethost = "127.0.0.1", socketport = GamePort.ToString() };
-                    return Ok(new { arealist = new[] { area }, lastlogin = (object)null });
+                    var area = new { id = "1", name = ServerName, sockethost = "127.0.0.1", socketport = Game.Port.ToString() };
+                    // The last login is the area once the game server has had a login with this account's id.
+                    bool entered;
+                    lock (Game.Received)
+                    {
+                        entered = Game.Received.Any(r => r.Value is Player.HPLogin login && login.puid == accounts[account].ToString());
+                    }
+                    return Ok(new { arealist = new[] { area }, lastlogin = entered ? area : null });
                 case "order/create":
                     int.TryParse(Text(data, "nums"), out int nums);
                     string notify = "http://127.0.0.1:" + Port + "/api2/order/notify";
