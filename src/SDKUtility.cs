@@ -93,8 +93,7 @@ public class SDKUtility : MonoBehaviour
         WWW www = new WWW(_url);  //url 下载。  
         yield return www;
         Hashtable data = (Hashtable)MiniJSON.MiniJSON.jsonDecode(www.text);
-        // No reply, or one that is not JSON, counts as POST_ERROR (-5), as in each reply below.
-        String code = data == null ? "-5" : data["code"].ToString();
+        String code = replyCode(data);
         if (code == "0")
         {
             Hashtable content = (Hashtable)data["content"];
@@ -130,7 +129,7 @@ public class SDKUtility : MonoBehaviour
         Hashtable serverData = (Hashtable)MiniJSON.MiniJSON.jsonDecode(www.text);
         Debug.Log("postServerList");
         Debug.Log(www.text);
-        String code = serverData == null ? "-5" : serverData["code"].ToString();
+        String code = replyCode(serverData);
         if (code == "0")
         {
             KEventArgs args = new KEventArgs();
@@ -166,7 +165,7 @@ public class SDKUtility : MonoBehaviour
         yield return www;
         Hashtable data = (Hashtable)MiniJSON.MiniJSON.jsonDecode(www.text);
 
-        String code = data == null ? "-5" : data["code"].ToString();
+        String code = replyCode(data);
         Debug.Log("----receive order data------" + www.text);
         if (code == "0")
         {
@@ -207,13 +206,21 @@ public class SDKUtility : MonoBehaviour
         WWW www = new WWW(_url);  //url 下载。  
         yield return www;
         Hashtable data = (Hashtable)MiniJSON.MiniJSON.jsonDecode(www.text);
-        String code = data == null ? "-5" : data["code"].ToString();
+        String code = replyCode(data);
         if (code == "0")
         {
 
         }
         else{
         }
+    }
+
+    /// <summary>
+    /// The reply's code; no reply, or one that is not JSON, counts as POST_ERROR (-5).
+    /// </summary>
+    private static string replyCode(Hashtable data)
+    {
+        return data == null ? "-5" : data["code"].ToString();
     }
 
     public string sig(Dictionary< string, string> data)
@@ -260,7 +267,7 @@ public class SDKUtility : MonoBehaviour
         Hashtable data = (Hashtable)MiniJSON.MiniJSON.jsonDecode(www.text);
         Debug.Log("postInvitecard");
         Debug.Log(www.text);
-        String code = data == null ? "-5" : data["code"].ToString();
+        String code = replyCode(data);
         if (code == "0")
         {
             KEventArgs args = new KEventArgs();
