@@ -46,9 +46,9 @@ public class GemLevelUp : BaseUIContent
         base.hide();
         // Removal builds new delegates over the same methods; delegate equality on target and
         // method lets these match the ones added in show.
-        ModelManager.Instance.RemoveModelListener(ItemModel.REFRESH_ITEM, new KEventDispatcher<string>.CallBack(this.onRefreshItem));
-        ModelManager.Instance.RemoveModelListener(ItemModel.LEVEL_UP_SUCCESS, new KEventDispatcher<string>.CallBack(this.onLevelUpSuc));
-        ModelManager.Instance.RemoveModelListener(ItemModel.LEVEL_UP_FAIL, new KEventDispatcher<string>.CallBack(this.OnOprResponse));
+        ModelManager.Instance.RemoveModelListener(ItemModel.REFRESH_ITEM, this.onRefreshItem);
+        ModelManager.Instance.RemoveModelListener(ItemModel.LEVEL_UP_SUCCESS, this.onLevelUpSuc);
+        ModelManager.Instance.RemoveModelListener(ItemModel.LEVEL_UP_FAIL, this.OnOprResponse);
     }
 
     public override void show(Params param)
@@ -62,9 +62,9 @@ public class GemLevelUp : BaseUIContent
             return;
         }
         this.refresh();
-        ModelManager.Instance.AddModelListenner(ItemModel.REFRESH_ITEM, new KEventDispatcher<string>.CallBack(this.onRefreshItem));
-        ModelManager.Instance.AddModelListenner(ItemModel.LEVEL_UP_SUCCESS, new KEventDispatcher<string>.CallBack(this.onLevelUpSuc));
-        ModelManager.Instance.AddModelListenner(ItemModel.LEVEL_UP_FAIL, new KEventDispatcher<string>.CallBack(this.OnOprResponse));
+        ModelManager.Instance.AddModelListenner(ItemModel.REFRESH_ITEM, this.onRefreshItem);
+        ModelManager.Instance.AddModelListenner(ItemModel.LEVEL_UP_SUCCESS, this.onLevelUpSuc);
+        ModelManager.Instance.AddModelListenner(ItemModel.LEVEL_UP_FAIL, this.OnOprResponse);
     }
 
     private void OnOprResponse(KBaseEvent<string, KEventArgs> args)
@@ -75,20 +75,20 @@ public class GemLevelUp : BaseUIContent
     private void refresh()
     {
         itemData data = DataManager.Instance.GetData<itemData>(this.itemInfo.itemId);
-        PlayerBasicInfoModel model = ModelManager.Instance.GetModel<PlayerBasicInfoModel>() as PlayerBasicInfoModel;
-        ItemModel model2 = ModelManager.Instance.GetModel<ItemModel>() as ItemModel;
+        PlayerBasicInfoModel model = ModelManager.Instance.GetModel<PlayerBasicInfoModel>();
+        ItemModel itemModel = ModelManager.Instance.GetModel<ItemModel>();
         this.bagItem.InitItem(this.itemInfo);
         // Shown as current exp over the exp cap, e.g. 30/120, matching the slider below.
         this.expLevelInfo.text = this.itemInfo.exp + "/" + data.getLevelUpCostExpMax();
-        itemData data2 = DataManager.Instance.GetData<itemData>(data.getLevelUpItemId());
+        itemData costItem = DataManager.Instance.GetData<itemData>(data.getLevelUpItemId());
         // A null second item means the upgrade costs only coins, so the item line is left out.
-        if (data2 == null)
+        if (costItem == null)
         {
-            this.costLabel.text = string.Concat(new object[] { "金币", data.getLevelUpCostCoins(), "(当前拥有：", model.getCoin(), ")\n" });
+            this.costLabel.text = "金币" + data.getLevelUpCostCoins() + "(当前拥有：" + model.getCoin() + ")\n";
         }
         else
         {
-            this.costLabel.text = string.Concat(new object[] { "金币", data.getLevelUpCostCoins(), "(当前拥有：", model.getCoin(), ")\n", data2.name, " ", data.getLevelUpItemCount(), "个(当前拥有", model2.getItemCount(data2.id), ")" });
+            this.costLabel.text = "金币" + data.getLevelUpCostCoins() + "(当前拥有：" + model.getCoin() + ")\n" + costItem.name + " " + data.getLevelUpItemCount() + "个(当前拥有" + itemModel.getItemCount(costItem.id) + ")";
         }
         // Slider fraction, e.g. 30 exp of 120 gives 0.25; a cap of zero divides by zero.
         this.expSlider.value = ((float)(this.itemInfo.exp)) / ((float)(data.getLevelUpCostExpMax()));
@@ -102,7 +102,7 @@ public class GemLevelUp : BaseUIContent
             return;
         }
         // The gem may have been used up by the upgrade; a null lookup leaves the view as it was.
-        this.itemInfo = (ModelManager.Instance.GetModel<ItemModel>() as ItemModel).getItemInfo(this.itemInfo.itemId);
+        this.itemInfo = ModelManager.Instance.GetModel<ItemModel>().getItemInfo(this.itemInfo.itemId);
         if (this.itemInfo != null)
         {
             this.refresh();
@@ -117,14 +117,14 @@ public class GemLevelUp : BaseUIContent
     private void onLevelUpSuc(KBaseEvent<string, KEventArgs> args)
     {
         NoticeManager.Instance.pushNotice(DataManager.Instance.parseLanSymbol("@UpgradeGemSuccess"));
-        int num = (int)args.data.Get("ID");
-        UnityEngine.Debug.Log("Gem ID:" + num);
-        itemData data = DataManager.Instance.GetData<itemData>(num);
+        int gemId = (int)args.data.Get("ID");
+        UnityEngine.Debug.Log("Gem ID:" + gemId);
+        itemData data = DataManager.Instance.GetData<itemData>(gemId);
         this.itemInfo = new Item.ItemInfo();
         // Placeholder instance id for an item built locally from the reply rather than read from
         // the bag.
-        this.itemInfo.id = 0x1869f;
-        this.itemInfo.itemId = num;
+        this.itemInfo.id = 99999;
+        this.itemInfo.itemId = gemId;
         this.itemInfo.count = 1;
         this.refresh();
     }
@@ -136,6 +136,6 @@ public class GemLevelUp : BaseUIContent
         use.itemCount = 1;
         // Upgrading sends the plain item-use packet with a count of one; the server decides what
         // use means for a gem.
-        PacketManager.getInstance().sendProto(0xbb9, use);
+        PacketManager.getInstance().sendProto(3001, use);
     }
 }

@@ -64,7 +64,7 @@ public class ToolUse : BaseUIContent
         ItemOpr.HPItemUse use = new ItemOpr.HPItemUse();
         use.itemId = itemId;
         use.itemCount = count;
-        PacketManager.getInstance().sendProto(0xbb9, use);
+        PacketManager.getInstance().sendProto(3001, use);
     }
 
     private void dealWithCommitBtnClick(string btnName)
