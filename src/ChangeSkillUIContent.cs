@@ -72,7 +72,7 @@ public class ChangeSkillUIContent : KUIContent
         SkillItem datil;
         GameObject obj;
         int currentItemNum = currentskillItemList.Count;
-        int itemListCount = itemList.Count; ;
+        int itemListCount = itemList.Count;
         for (int i = 0; i < currentItemNum; i++)
         {
             if (i < itemListCount)

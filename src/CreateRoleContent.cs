@@ -31,7 +31,7 @@ public class CreateRoleContent : KUIContent
         middle_name_arr = (ArrayList)MiniJSON.MiniJSON.jsonDecode(DataManager.Instance.GetData<nameLibData>(2).value.ToString());
         second_name_arr1 = (ArrayList)MiniJSON.MiniJSON.jsonDecode(DataManager.Instance.GetData<nameLibData>(3).value.ToString());
         second_name_arr2 = (ArrayList)MiniJSON.MiniJSON.jsonDecode(DataManager.Instance.GetData<nameLibData>(4).value.ToString());
-        GameObject go_pub = (GameObject)AssetManager.GetInstances().GetGameObject(UIManager.POP_Path[UIManager.PopName.PublicNotice], false);
+        GameObject go_pub = AssetManager.GetInstances().GetGameObject(UIManager.POP_Path[UIManager.PopName.PublicNotice], false);
         Params p = new Params();
         p.Set("text", GetLangValue("@FirstGameNotice"));
         p.Set("title", GetLangValue("@HintTitle"));

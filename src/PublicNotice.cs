@@ -27,7 +27,7 @@ public class PublicNotice : KUIContent
         data["partner_id"] = "YOUR_PARTNER_ID";
     
         //数据发送请求
-        StartCoroutine(_http_request("http://notice.example/api2/public/init/?code=" + WWW.EscapeURL((string)(MiniJSON.MiniJSON.jsonEncode(data) + main_server_sign_step_1(data)))));
+        StartCoroutine(_http_request("http://notice.example/api2/public/init/?code=" + WWW.EscapeURL(MiniJSON.MiniJSON.jsonEncode(data) + main_server_sign_step_1(data))));
     }
 
     IEnumerator _http_request(string _URL_LINK)

@@ -102,7 +102,7 @@ public class RechargeUIContent : KUIContent
     }
     public void onVIPInstructionClick()
     {
-        GameObject go = (GameObject)AssetManager.GetInstances().GetGameObject(UIManager.POP_Path[UIManager.PopName.VIPContent], false);
+        GameObject go = AssetManager.GetInstances().GetGameObject(UIManager.POP_Path[UIManager.PopName.VIPContent], false);
         UIManager.Instance.PopUI(go, null);
         onClose();
     }

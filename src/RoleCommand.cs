@@ -51,7 +51,7 @@ public class RoleCommand : MacroCommand
             case (short)Opcode.PROTO_CHAT_MSG:
                 Debug.Log("接受了聊天信息");
                 HPChatMsg chat = Serializer.Deserialize<HPChatMsg>(packet.generateStream());
-                GameObject go = (GameObject)AssetManager.GetInstances().GetGameObject(UIManager.POP_Path[UIManager.PopName.ChatContent], false);
+                GameObject go = AssetManager.GetInstances().GetGameObject(UIManager.POP_Path[UIManager.PopName.ChatContent], false);
                 Params param = new Params();
                 param.Set("chat",chat);
                 UIManager.Instance.PopUI(go, param);

@@ -36,7 +36,7 @@ public class ServerItem : MonoBehaviour {
         PlayerPrefs.SetInt("ServerPortKey", itemInfo.port);
         KEventArgs args = new KEventArgs();
         args.Set("serverName", itemInfo.serverName);
-        TGameSDK.AreaId = itemInfo.serverId.ToString();
+        TGameSDK.AreaId = itemInfo.serverId;
         MessegeCenter.Instance.Dispach(LoginUIContent.SelectItem,args);
         MessegeCenter.Instance.Dispach(ServerList.CloseMenu, args);
     }

@@ -109,7 +109,7 @@ public class ShopUIContent : KUIContent
         ShopModel pModel = ModelManager.Instance.GetModel<ShopModel>();
         List<Shop.ShopItemInfo> currentShopItemList = pModel.getShopItemList();
 
-        int currentShopItemNum = currentShopItemList.Count;;
+        int currentShopItemNum = currentShopItemList.Count;
         ShopItemDatil datil;
         GameObject obj;
         int shopItemListCount = itemList.Count;

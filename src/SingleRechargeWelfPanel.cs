@@ -68,7 +68,7 @@ public class SingleRechargeWelfPanel : KUIContent
 			
 			// The reward id is passed where the login panel passes the row index.
 			item.GetComponent<ActivityItem>().UpdateContent(rewardData,int.Parse(str),NAME);
-			item.name = str.ToString();
+			item.name = str;
 		}
 		
 		grid.Reposition();

@@ -57,7 +57,7 @@ public class VIPContent : KUIContent
             VIPLabel1.text = "VIP等级已达到最大等级";
             VIPLabel2.text = "VIP" + playerVipLevel;
             VIPLabel3.text = "VIP" + playerVipLevel;
-            progress.localScale = new Vector3((float)1, 1, 1);
+            progress.localScale = new Vector3(1, 1, 1);
         }
         else
         {
@@ -66,9 +66,9 @@ public class VIPContent : KUIContent
             // For example 500 - 300 = 200.
             double diff = vipDataList[playerVipLevel + 1].gold - playerRecharge;
             VIPLevel.text = "VIP" + playerVipLevel;
-            VIPLabel1.text = "再充值[ffab00]" + diff + "钻石[ffffff]即可成为[ffab00]VIP" + ((int)(playerVipLevel + 1));
+            VIPLabel1.text = "再充值[ffab00]" + diff + "钻石[ffffff]即可成为[ffab00]VIP" + (playerVipLevel + 1);
             VIPLabel2.text = "VIP" + playerVipLevel;
-            VIPLabel3.text = "VIP" + (int)(playerVipLevel + 1);
+            VIPLabel3.text = "VIP" + (playerVipLevel + 1);
             // The bar fills to recharge over the next threshold. For example 300 / (300 + 200) =
             // 0.6.
             progress.localScale = new Vector3((float)playerRecharge / (float)(playerRecharge + diff), 1, 1);
