@@ -98,7 +98,7 @@ public class BattleModuleDataSync : BaseBattleCommand
 		string s = string.Empty;
 		mapData mapInfo = dataManager.GetData<mapData> (result.mapId);
 		string sTime, sTimes;
-		int y;
+		int templateId;
 		string sName;
 		itemData item;
 		
@@ -118,9 +118,9 @@ public class BattleModuleDataSync : BaseBattleCommand
 		}
 		
 		#region   掉落信息
-		// y carries over between iterations, so an unlisted quality or treasure id reuses the
-		// previous template.
-		y = 0;
+		// templateId carries over between iterations, so an unlisted quality or treasure id
+		// reuses the previous template.
+		templateId = 0;
 		if (result.award.drop != null)
 		{
 			
@@ -130,23 +130,23 @@ public class BattleModuleDataSync : BaseBattleCommand
 				switch (equip.quality)
 				{
 				case 1:
-					y = 13;
+					templateId = 13;
 					break;
 				case 2:
-					y = 14;
+					templateId = 14;
 					break;
 				case 3:
-					y = 15;
+					templateId = 15;
 					break;
 				case 4:
-					y = 16;
+					templateId = 16;
 					break;
 				case 5:
-					y = 17;
+					templateId = 17;
 					break; 
 				}
 				
-				s = s + battleActionParser.GetFightLogConfigText (y, equip.count.ToString ()) + "\n";
+				s = s + battleActionParser.GetFightLogConfigText (templateId, equip.count.ToString ()) + "\n";
 				
 				// A sell line is added only when the equipment sold for coins.
 				if (equip.sellCoin > 0)
@@ -171,34 +171,34 @@ public class BattleModuleDataSync : BaseBattleCommand
 				{
 					if (treasure.itemId == 40001)
 					{
-						y = 19;
+						templateId = 19;
 					}
 					else if (treasure.itemId == 40002)
 					{
-						y = 20;
+						templateId = 20;
 					}
 					else if (treasure.itemId == 40003)
 					{
-						y = 21;
+						templateId = 21;
 					}
 				}
 				else
 				{
 					if (treasure.itemId == 40001)
 					{
-						y = 22;
+						templateId = 22;
 					}
 					else if (treasure.itemId == 40002)
 					{
-						y = 23;
+						templateId = 23;
 					}
 					else if (treasure.itemId == 40003)
 					{
-						y = 24;
+						templateId = 24;
 					}
 				}
 				
-				s = s + battleActionParser.GetFightLogConfigText (y, sName) + "\n";
+				s = s + battleActionParser.GetFightLogConfigText (templateId, sName) + "\n";
 			}
 		}
 		else

@@ -15,14 +15,14 @@ public class LoginRewardPanel : KUIContent
 	public const string UPDATE = "LoginRewardUpdate";
 
 	private UILabel lastTimeValue;
-	private UILabel payDayCount;
+	private UILabel loginDayCount;
 	private UIGrid grid;
 
 	public GameObject item;
 
 	private ActivityMainItemData data;
 
-	private int havepayday;
+	private int loginDays;
 
 	public LoginRewardPanel()
 	{
@@ -32,7 +32,7 @@ public class LoginRewardPanel : KUIContent
 	void Awake()
 	{
 		lastTimeValue = transform.Find("contents/Container/timevalue").GetComponent<UILabel>();
-		payDayCount = transform.Find("contents/Container/daycount").GetComponent<UILabel>();
+		loginDayCount = transform.Find("contents/Container/daycount").GetComponent<UILabel>();
 		grid = transform.Find("contents/Scroll View/Grid").GetComponent<UIGrid>();
 	}
 
@@ -78,17 +78,17 @@ public class LoginRewardPanel : KUIContent
 	{
 		// Day count, remaining time and the claimed list come as event data; a missing key makes
 		// the parse throw.
-		havepayday = int.Parse(args.data.Get("day").ToString());
+		loginDays = int.Parse(args.data.Get("day").ToString());
 		int timevalue = int.Parse(args.data.Get("time").ToString());		
 		List<int> gotlist = args.data.Get("list") as List<int>;
 		
-		payDayCount.text = havepayday+DataManager.Instance.parseLanSymbol("@Day");
+		loginDayCount.text = loginDays+DataManager.Instance.parseLanSymbol("@Day");
 		
 		lastTimeValue.text = DateUtil.FormatDayHourAndMin(timevalue);
 
-		// Days run from 1 to the paid-day count; unclaimed days become claimable, claimed ones are
+		// Days run from 1 to the login-day count; unclaimed days become claimable, claimed ones are
 		// marked done.
-		for (int i = 1; i <= havepayday; ++i)
+		for (int i = 1; i <= loginDays; ++i)
 		{
 			if (!gotlist.Contains(i))
 			{
@@ -119,7 +119,7 @@ public class LoginRewardPanel : KUIContent
 		
 		// Only days up to the count from the last ShowReward are checked, so an update before it
 		// changes no rows.
-		for (int i = 1; i <= havepayday; ++i)
+		for (int i = 1; i <= loginDays; ++i)
 		{
 			if(gotid.Contains(i))
 			{

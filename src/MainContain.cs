@@ -144,17 +144,17 @@ public class MainContain : BaseUIContent {
         // cannot be shown again without rebuilding.
         foreach (KeyValuePair<int, Transform> item in contents)
         {
-            Transform tempTransform = item.Value;
+            Transform contentTransform = item.Value;
             UIToggle uiToggle = toggles[item.Key];
 
             uiToggle.group = 0;
             uiToggle.onChange = new List<EventDelegate>();
-            BaseUIContent content = tempTransform.GetComponentInChildren<BaseUIContent>();
+            BaseUIContent content = contentTransform.GetComponentInChildren<BaseUIContent>();
             if (content != null)
             {
                 content.Destroy();
             }
-            Destroy(tempTransform.gameObject);
+            Destroy(contentTransform.gameObject);
         }
 
         tabs.Clear();
@@ -348,8 +348,8 @@ public class MainContain : BaseUIContent {
             NoticeManager.Instance.PushNoticeList(noticeList);
             return;
         }
-        // 6 is SceneType.Mercenary; entry needs main role level 15 or higher.
-        ChangeScene(6);//Mercenary
+        // Entry needs main role level 15 or higher.
+        ChangeScene((int)SceneType.Mercenary);
     }
 
     /// <summary>
@@ -366,7 +366,6 @@ public class MainContain : BaseUIContent {
         }
         
         UIToggle toggle;
-        int lastContent = 0;
         for (int i = 0; i < buttons.childCount; i++)
         {
             if (tabs.Count <= i)
@@ -416,10 +415,6 @@ public class MainContain : BaseUIContent {
                 {
                     this.lastContent = null;
                 }
-
-                // This local only shadows the field's name and is not read after being set;
-                // this.lastContent holds the view.
-                lastContent = i + 1;
 
                 OnCheckNewEquip(null);
             }

@@ -60,9 +60,9 @@ public class ShowQuickBattlePanel : BaseBattleCommand
 	
 	private void OnTipPanelOKButtonClick ()
 	{
-		Battle.HPFastBattle c = new Battle.HPFastBattle ();
-		c.mapId = playerInfoModel.getCurMapId ();
+		Battle.HPFastBattle req = new Battle.HPFastBattle ();
+		req.mapId = playerInfoModel.getCurMapId ();
 		// 11003 buys a fight and battles, sent only after the player confirms.
-		packetManager.sendProto (11003, c);
+		packetManager.sendProto (11003, req);
 	}
 }

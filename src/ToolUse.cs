@@ -103,10 +103,10 @@ public class ToolUse : BaseUIContent
             }
             case 14:
             {
-                Params param2 = new Params();
-                param2.Set("ID", this.itemInfo.itemId);
+                Params param = new Params();
+                param.Set("ID", this.itemInfo.itemId);
                 GameObject target = AssetManager.GetInstances().GetGameObject(UIManager.POP_Path[UIManager.PopName.BookSynthesisView], false);
-                UIManager.Instance.PopUI(target, param2);
+                UIManager.Instance.PopUI(target, param);
                 base.ClosePop();
                 break;
             }
