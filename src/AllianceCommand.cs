@@ -71,16 +71,16 @@ public static string REFRESH_HARM_SORT  = "RefreshHarmSort";
 			ModelManager.Instance.kDispatcher.Dispach(CAN_JOIN_LIST_REFERSH, arg);
 			break;
 		case 9006:
-			HPAllianceMemberS memberList=ProtoBuf.Serializer.Deserialize<HPAllianceMemberS>(p.generateStream());
-			model.setAllianceMembers(memberList.memberList);
+			HPAllianceMemberS memberS=ProtoBuf.Serializer.Deserialize<HPAllianceMemberS>(p.generateStream());
+			model.setAllianceMembers(memberS.memberList);
 			// Member updates go through the model dispatcher with no arguments, not through
 			// kDispatcher.
 			ModelManager.Instance.Dispach(MEMBER_LIST_REFERSH, null);
 			break;
 		case 9019:
-			HPAllianceRankingS rankingSList=ProtoBuf.Serializer.Deserialize<HPAllianceRankingS>(p.generateStream());
+			HPAllianceRankingS rankingS=ProtoBuf.Serializer.Deserialize<HPAllianceRankingS>(p.generateStream());
 			arg = new KEventArgs();
-			arg.data["rankList"] = rankingSList.rankings; 
+			arg.data["rankList"] = rankingS.rankings; 
 			ModelManager.Instance.kDispatcher.Dispach(RANK_LIST_REFERSH, arg);
 			break;
 		case 9022:

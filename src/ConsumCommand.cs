@@ -11,8 +11,7 @@ public class ConsumCommand : PureMVC.Patterns.MacroCommand{
 		Debug.Log("ConsumCommand");
 		base.Execute (notification);
 		Packet packet = notification.Body as Packet;
-		System.IO.Stream b = packet.generateStream();
-		Consume.HPConsumeInfo consumeInfo = ProtoBuf.Serializer.Deserialize<Consume.HPConsumeInfo>(b);
+		Consume.HPConsumeInfo consumeInfo = ProtoBuf.Serializer.Deserialize<Consume.HPConsumeInfo>(packet.generateStream());
 
 		//属性变化提示
 		PlayerBasicInfoModel basicModel = ModelManager.Instance.GetModel<PlayerBasicInfoModel>();

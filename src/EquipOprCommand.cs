@@ -46,7 +46,6 @@ public class EquipOprCommand : MacroCommand
                                         long offEid = msg.offEquipId;
                                         eMo.unDressEquip(offEid);
                                 }
-			                    List<EquipInfo> list = new List<EquipInfo>();
                                 ModelManager.Instance.Dispach("RefreshEquipBagShow", null);
                                 ModelManager.Instance.Dispach("EquipModel.EQUIP_DRESS_M", null);
 								break;

@@ -13,8 +13,7 @@ public class ErrorCodeCommand : PureMVC.Patterns.MacroCommand{
 		base.Execute (notification);
 		// 取出最新的数据
 		Packet packet = notification.Body as Packet;
-		System.IO.Stream b = packet.generateStream();
-		SysProtocol.HPErrorCode dataPacket = ProtoBuf.Serializer.Deserialize<SysProtocol.HPErrorCode>(b);
+		SysProtocol.HPErrorCode dataPacket = ProtoBuf.Serializer.Deserialize<SysProtocol.HPErrorCode>(packet.generateStream());
 		// An error code of 0 means no error, and no notice is shown.
 		if(dataPacket.errCode == 0)
 			return;

@@ -125,7 +125,7 @@ public class GetActivityCommand : MacroCommand
 			
 			KEventArgs arga = new KEventArgs ();
 			arga.data ["time"] = timea;
-			// "gotid" here holds the id collection from the reply, not a single id.
+			// "gotid" here holds the single claimed id from the reply.
 			arga.data ["gotid"] = gotida;
 			ModelManager.Instance.kDispatcher.Dispach ("SingleRechargeUpdate", arga);
 			break;

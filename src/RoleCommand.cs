@@ -33,11 +33,11 @@ public class RoleCommand : MacroCommand
                 ModelManager.Instance.Dispach(RoleModel.FIGHTING_ROLE, null);
                 break;
             case (short)Opcode.PROTO_ROLE_BAPTIZE_RET:
-                HPRoleBaptizeRet haproleRebaptiseRet = Serializer.Deserialize<HPRoleBaptizeRet>(packet.generateStream());
+                HPRoleBaptizeRet baptizeRet = Serializer.Deserialize<HPRoleBaptizeRet>(packet.generateStream());
 
                 //发送事件
                 KEventArgs args = new KEventArgs();
-                args.Set("PROTO_VO", haproleRebaptiseRet);
+                args.Set("PROTO_VO", baptizeRet);
                 ModelManager.Instance.Dispach(ROLE_BAPTIZE_M, args);
                 break;
             case (short)Opcode.PROTO_ROLE_REPLACE_RET:

@@ -150,8 +150,7 @@ public class RoleModel : BaseModel
 
     internal RoleInfo getRole(int roleId)
     {
-        List<RoleInfo> roleInfos = RoleInfos;
-        foreach (RoleInfo roleInfo in roleInfos)
+        foreach (RoleInfo roleInfo in RoleInfos)
         {
             if (roleInfo.roleId == roleId)
             {

@@ -25,7 +25,6 @@ public class ShopCommand : MacroCommand
                     Shop.OPShopInfoRet shopInfoRet = Serializer.Deserialize<Shop.OPShopInfoRet>(stream);
                     pModel.setShopList(shopInfoRet.shopItems);
                     pModel.setRefreshCount(shopInfoRet.refreshCount);
-                    int type = shopInfoRet.type;
                     
                     ModelManager.Instance.kDispatcher.Dispach(SHOP_INFO);
                     break;

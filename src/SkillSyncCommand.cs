@@ -22,9 +22,9 @@ public class SkillSyncCommand : MacroCommand
             System.Collections.Generic.List<int> s3SkillList = hpSkillInfo.skillId3;
             int roleId = hpSkillInfo.roleId;
             SkillModel model = ModelManager.Instance.GetModel<SkillModel>();
-            model.updataRoleSkill(SkillCommand._PRE[1] + roleId, s1SkillList);
-            model.updataRoleSkill(SkillCommand._PRE[2] + roleId, s2SkillList);
-            model.updataRoleSkill(SkillCommand._PRE[3] + roleId, s3SkillList);
+            model.updataRoleSkill(SkillCommand._PRE[(int)SkillType.zhudong] + roleId, s1SkillList);
+            model.updataRoleSkill(SkillCommand._PRE[(int)SkillType.beidong1] + roleId, s2SkillList);
+            model.updataRoleSkill(SkillCommand._PRE[(int)SkillType.beidong2] + roleId, s3SkillList);
             ModelManager.Instance.kDispatcher.Dispach(RoleModel.REFRESH_ROLE);
         }
         catch (Exception exc)

@@ -34,7 +34,6 @@ public class Startup : BaseUIContent
 	/// </summary>
 	public void logout (KBaseEvent<string, KEventArgs> args)
 	{
-		Params param = new Params();
 		ApplicationFacade.GetInstance().SendNotification("LogoutCommand");
 		PoolManager.Pools.Destroy("BagEquipList");
 		DataManager.Instance.Destroy();
