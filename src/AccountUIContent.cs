@@ -65,14 +65,14 @@ public class AccountUIContent : KUIContent
 		int currentTitle = model.SelectedTitle;
 		Dictionary<int,BaseData> titleData = DataManager.Instance.GetAllData<PlayerTitleData> ();
 		string title = string.Empty;
-		int titlePz = 0;
+		int titleType = 0;
 		// Every table entry is scanned; only an entry whose id matches the selected title sets the
 		// text. With no match, or a type other than 1 to 3, the title stays empty.
 		foreach (KeyValuePair<int, BaseData> item in titleData) {
 			PlayerTitleData data = (item.Value as PlayerTitleData);
 			if (currentTitle == data.id) {
-				titlePz = data.type;
-				switch (titlePz) {
+				titleType = data.type;
+				switch (titleType) {
 				case 3:
 					title = "[ffab00]" + data.name;
 					break;
@@ -99,7 +99,7 @@ public class AccountUIContent : KUIContent
 		roleIcon.spriteName = "hero_00" + roleInfo.itemId;
 		roleLabel.text = "我的ID："
 			+ playerModel.getPlayerId () + "\n职    业："
-			+ modelRole.getNameByProfessionId (roleInfo.prof + (string.Empty)) + "\n等    级："
+			+ modelRole.getNameByProfessionId (roleInfo.prof + string.Empty) + "\n等    级："
 			+ roleInfo.level + "级" + "\n经    验："
 			+ roleInfo.exp + "/" + DataManager.Instance.GetData<roleLevelExpData> (roleInfo.level).exp + "\nVIP等级："
 			+ playerModel.getVipLevel ();

@@ -39,10 +39,10 @@ public class ChangeSiginUIContent : KUIContent
 	/// </summary>
 	public  void oninputSubmit()
 	{
-		Player.HPChangeSignature a = new Player.HPChangeSignature ();
-        a.signature = input.value;
+		Player.HPChangeSignature msg = new Player.HPChangeSignature ();
+        msg.signature = input.value;
 		// Opcode 6011 carries the change-signature request; the input text is sent as it is typed.
-		PacketManager.getInstance ().sendProto (6011, a);
+		PacketManager.getInstance ().sendProto (6011, msg);
 
 		onClose ();
 	}

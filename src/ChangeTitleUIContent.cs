@@ -180,10 +180,10 @@ public class ChangeTitleUIContent : BaseUIContent
 	/// </summary>
 	public void confirmClick ()
 	{
-		PlayerTitle.ChooseTitleId t = new PlayerTitle.ChooseTitleId ();
-		t.titleId = selectTitleId;
+		PlayerTitle.ChooseTitleId msg = new PlayerTitle.ChooseTitleId ();
+		msg.titleId = selectTitleId;
         // Opcode 206 carries the chosen title; 0 means nothing is chosen.
-        PacketManager.getInstance().sendProto(206, t);
+        PacketManager.getInstance().sendProto(206, msg);
 		//直接更新，不再等服务器.不然有意外。
 
         PlayerBasicInfoModel model = ModelManager.Instance.GetModel<PlayerBasicInfoModel>();

@@ -71,9 +71,7 @@ public class CreateRoleContent : KUIContent
     public void OnCreateRole()
     {
         //发包创建角色
-        int roleItem = 0;
-
-        roleItem = GetRoleItem();
+        int roleItem = GetRoleItem();
 
         string name = GetComponentInChildrenByName<UILabel>(nameLabel, "Label").text;
         if (roleItem == 0)
@@ -101,9 +99,9 @@ public class CreateRoleContent : KUIContent
         {
             Transform trRole = roleGroup[i];
 
-            UIToggle lable = trRole.GetComponent<UIToggle>();
+            UIToggle toggle = trRole.GetComponent<UIToggle>();
 
-            if (lable.value)
+            if (toggle.value)
             {
                 roleId = int.Parse(trRole.name);
             }

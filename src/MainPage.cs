@@ -39,7 +39,7 @@ public class MainPage : BaseUIContent
     /// </summary>
     private void Awake()
     {
-        Transform gameObject = this.transform;
+        Transform trans = this.transform;
         toggleList = new List<UIToggle>();
         toggleList.Add(transform.Find("middle_buttons/teamwork").GetComponent<UIToggle>());
         goldLabel = transform.Find("Head_buttons/info2/gold/Sprite/Label").GetComponent<UILabel>();
@@ -57,18 +57,18 @@ public class MainPage : BaseUIContent
         ModelManager.Instance.kDispatcher.AddEventListener(DailyGiftPanel.MissionUpdata, ShowGiftHint);
         ModelManager.Instance.kDispatcher.AddEventListener(MailModel.MAIL_REFRESH, ShowMailHint);
         
-        noticeButton = gameObject.FindChild("Head_buttons/buttons_s/PublicNoticeBtn").GetComponent<UIButton>();
+        noticeButton = trans.FindChild("Head_buttons/buttons_s/PublicNoticeBtn").GetComponent<UIButton>();
         noticeHint = noticeButton.transform.FindChild("new_mc").gameObject;
 
-        mailButton = gameObject.FindChild("Head_buttons/buttons_s/youjian").GetComponent<UIButton>();
+        mailButton = trans.FindChild("Head_buttons/buttons_s/youjian").GetComponent<UIButton>();
         mailHint = mailButton.transform.FindChild("new_mc").gameObject;
         mailHint.gameObject.SetActive(false);
 
-        giftButton = gameObject.FindChild("Head_buttons/buttons_s/Gift").GetComponent<UIButton>();
+        giftButton = trans.FindChild("Head_buttons/buttons_s/Gift").GetComponent<UIButton>();
         giftHint = giftButton.transform.FindChild("new_mc").gameObject;
         giftHint.gameObject.SetActive(false);
 
-        smeltHint = gameObject.FindChild("middle_buttons/Ronglian/new_mc").gameObject;
+        smeltHint = trans.FindChild("middle_buttons/Ronglian/new_mc").gameObject;
 
         // Notice and smelt badges go through HintUtility under their own keys, so the same key
         // must be passed to HideHint when the button is clicked.
@@ -169,7 +169,7 @@ public class MainPage : BaseUIContent
         PlayerBasicInfoModel model = ModelManager.Instance.GetModel<PlayerBasicInfoModel>();
         // Until basic player info is loaded the header waits for "UserInfoAssmebli_M"; after that
         // it draws straight away with no event.
-        if (!ModelManager.Instance.GetModel<PlayerBasicInfoModel>().IsInit)
+        if (!model.IsInit)
         {
             ModelManager.Instance.AddModelListenner("UserInfoAssmebli_M", UpdateView);
         }

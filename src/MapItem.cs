@@ -93,7 +93,7 @@ public class MapItem : BaseUIContent
 		if (data != null)
 		{
 			this.data = data;
-			// Pads the id to three digits after "map_", for example id 7 gives "map_0007" and id
+			// Pads the id to three digits after "map_", for example id 7 gives "map_007" and id
 			// 12 gives "map_012".
 			background.spriteName = "map_0" + (data.id < 10 ? "0" + data.id.ToString() : data.id.ToString());
 			backgroundButton.normalSprite = background.spriteName;

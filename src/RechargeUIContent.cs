@@ -35,12 +35,10 @@ public class RechargeUIContent : KUIContent
         
         ModelManager.Instance.kDispatcher.AddEventListener(RechargeCommand.RECHARGE_INFO, onRechargeInfo);
 
-        Dictionary<int, BaseData> data1 = DataManager.Instance.GetAllData<vipPrivilegeData>();
-        vipPrivilegeData thisdata;
-        foreach (KeyValuePair<int, BaseData> p1 in data1)
+        Dictionary<int, BaseData> vipTable = DataManager.Instance.GetAllData<vipPrivilegeData>();
+        foreach (KeyValuePair<int, BaseData> p1 in vipTable)
         {
-            thisdata = p1.Value as vipPrivilegeData;
-            vipDataList.Add(thisdata);
+            vipDataList.Add(p1.Value as vipPrivilegeData);
         }
         PlayerBasicInfoModel pm = ModelManager.Instance.GetModel<PlayerBasicInfoModel>();
         int currentLevel = pm.getVipLevel();

@@ -76,7 +76,7 @@ public class SingleRechargeWelfPanel : KUIContent
 	
 	public void ShowReward(KBaseEvent<string, KEventArgs> args)
 	{
-		List<int> linghuolist = args.data.Get("canGetlist") as List<int>;
+		List<int> canGetlist = args.data.Get("canGetlist") as List<int>;
 		int timevalue = int.Parse(args.data.Get("time").ToString());		
 		List<int> gotlist = args.data.Get("gotlist") as List<int>;
 
@@ -88,7 +88,7 @@ public class SingleRechargeWelfPanel : KUIContent
 		{
 			if(!gotlist.Contains(int.Parse(str)))
 			{
-				if(linghuolist.Contains(int.Parse(str)))
+				if(canGetlist.Contains(int.Parse(str)))
 				{
 					Transform tran = grid.transform.FindChild(str);
 					if (tran != null)

@@ -30,12 +30,12 @@ public class VipWelfareItem : KUIContent
 
 	}
 	
-	public void UpdateContent(VIPRewardData vo,int id)
+	public void UpdateContent(VIPRewardData vo,int index)
 	{
 		data = vo;
 		// The label shows the position handed in by the panel, not a level read from the reward
 		// data.
-		vipLevel.text = "VIP "+id;
+		vipLevel.text = "VIP "+index;
 		AddGiftItem();
 	}
 
