@@ -5,7 +5,7 @@ using netProto;
 
 public class ShopItemDatil : KUIContent
 {
-    UILabel name;
+    UILabel Name;
     UIButton IconBtn;
     UISprite Icon;
     UISprite IconBorder;
@@ -23,7 +23,6 @@ public class ShopItemDatil : KUIContent
 
     private int type;//1商城商品2联盟商店物品3荣誉商店物品
     private int itemId;
-    private int n;
     private int itemType = 3;
 
     public ShopItemDatil() { }
@@ -31,7 +30,7 @@ public class ShopItemDatil : KUIContent
     void Awake()
     {
         base.Awake();
-        name = transform.Find("Name").GetComponent<UILabel>();
+        Name = transform.Find("Name").GetComponent<UILabel>();
         Icon = transform.Find("Icon").GetComponent<UISprite>();
         IconBtn = transform.Find("Icon").GetComponent<UIButton>();
         IconBorder = transform.Find("IconBorder").GetComponent<UISprite>();
@@ -61,7 +60,7 @@ public class ShopItemDatil : KUIContent
         if (itemType / 10000 == 3)
         {
             itemData item = DataManager.Instance.GetData<itemData>(shopInfo.itemId);
-            name.text = getItemNameColor(item.quality) + item.name;
+            Name.text = getItemNameColor(item.quality) + item.name;
             Icon.spriteName = item.icon.Split('/')[1].Split('.')[0];
             IconBtn.normalSprite = item.icon.Split('/')[1].Split('.')[0];
             IconBorder.spriteName = getIconBorder(item.quality);
@@ -72,7 +71,7 @@ public class ShopItemDatil : KUIContent
         else if (itemType / 10000 == 4)
         {
             equipData equip = DataManager.Instance.GetData<equipData>(shopInfo.itemId);
-            name.text = getItemNameColor(equip.quality) + equip.name;
+            Name.text = getItemNameColor(equip.quality) + equip.name;
             Icon.spriteName = equip.icon.Split('/')[1].Split('.')[0];
             IconBtn.normalSprite = equip.icon.Split('/')[1].Split('.')[0];
             IconBorder.spriteName = getIconBorder(equip.quality);
@@ -107,7 +106,7 @@ public class ShopItemDatil : KUIContent
         GoldIcon.spriteName = string.Empty;
 
         itemData item = DataManager.Instance.GetData<itemData>(_info.id);
-        name.text = getItemNameColor(item.quality) + item.name;
+        Name.text = getItemNameColor(item.quality) + item.name;
         Icon.spriteName = item.icon.Split('/')[1].Split('.')[0];
         IconBtn.normalSprite = item.icon.Split('/')[1].Split('.')[0];
         IconBorder.spriteName = getIconBorder(item.quality);
@@ -127,7 +126,7 @@ public class ShopItemDatil : KUIContent
         itemId = _info.itemId;
 
         itemData item = DataManager.Instance.GetData<itemData>(_info.itemId);
-        name.text = getItemNameColor(item.quality) + item.name;
+        Name.text = getItemNameColor(item.quality) + item.name;
         Icon.spriteName = item.icon.Split('/')[1].Split('.')[0];
         IconBtn.normalSprite = item.icon.Split('/')[1].Split('.')[0];
         IconBorder.spriteName = getIconBorder(item.quality);
@@ -157,13 +156,13 @@ public class ShopItemDatil : KUIContent
                 equipData item = DataManager.Instance.GetData<equipData>(shopInfo.itemId);
                 int itemStar = item.star;
                 int itemQ = item.quality;
-                string th = string.Empty;
+                string stars = string.Empty;
                 for (int i = 0; i < itemStar; i++)
                 {
-                    th += "★";
+                    stars += "★";
                 }
                 string[] attrStr = item.equipAttr.Split(',');
-                show += getItemNameColor(item.quality) + item.name + th + "\n";
+                show += getItemNameColor(item.quality) + item.name + stars + "\n";
                 show += "[ffffff]" +item.partName + "\n[ffffff]";
 
                 string[] str;
@@ -194,8 +193,8 @@ public class ShopItemDatil : KUIContent
                 Instruction.text = getItemNameColor(item.quality) + item.name + "\n[ffffff]" + item.desc;
             }
             InstructionBg.height = Instruction.height + 20;
-            int a = int.Parse(gameObject.name);
-            if ((a + 1) % 3 == 0)
+            int index = int.Parse(gameObject.name);
+            if ((index + 1) % 3 == 0)
             {
                 InstructionBg.transform.localPosition = new Vector3(-200, 40, 0);
             }

@@ -16,10 +16,10 @@ public class ShopUIContent : KUIContent
     UILabel ZuanShi;
     UILabel Gold;
 
-    UILabel CoinNums;
+    UILabel CanBuyNums;
     UILabel Coin;
     UILabel CoinPrice;
-    UILabel CanBuyNums;
+    UILabel CoinNums;
 
     UIGrid grid;
 
@@ -39,10 +39,10 @@ public class ShopUIContent : KUIContent
         Gold = transform.Find("Up/Gold").GetComponent<UILabel>();
         grid = transform.Find("middle/ShopBuy/Scroll View/Grid").GetComponent<UIGrid>();
 
-        CoinNums = transform.Find("middle/buyGold/CanBuyNums").GetComponent<UILabel>();
+        CanBuyNums = transform.Find("middle/buyGold/CanBuyNums").GetComponent<UILabel>();
         Coin = transform.Find("middle/buyGold/Coin").GetComponent<UILabel>();
         CoinPrice = transform.Find("middle/buyGold/CoinPrice").GetComponent<UILabel>();
-        CanBuyNums = transform.Find("middle/buyGold/CoinNums").GetComponent<UILabel>();
+        CoinNums = transform.Find("middle/buyGold/CoinNums").GetComponent<UILabel>();
     }
 
     public override void show()
@@ -69,14 +69,14 @@ public class ShopUIContent : KUIContent
 
         PlayerBasicInfoModel playermodel = ModelManager.Instance.GetModel<PlayerBasicInfoModel>();
 
-        CoinNums.text = HTMLTextParser.FillParams(DataManager.Instance.parseLanSymbol("@ShopCount"), new string[] { "[00ffff]" + (int)args.data.Get("canBuyNums") });
+        CanBuyNums.text = HTMLTextParser.FillParams(DataManager.Instance.parseLanSymbol("@ShopCount"), new string[] { "[00ffff]" + (int)args.data.Get("canBuyNums") });
         Coin.text = HTMLTextParser.FillParams(DataManager.Instance.parseLanSymbol("@ShopCoins"), new string[] { args.data.Get("coin").ToString() });
         CoinPrice.text = HTMLTextParser.FillParams(DataManager.Instance.parseLanSymbol("@ShopCost"), new string[] { args.data.Get("coinPrice").ToString() });
 
         PlayerBasicInfoModel pModel = ModelManager.Instance.GetModel<PlayerBasicInfoModel>();
         int vip = pModel.getVipLevel();
         vipPrivilegeData vipData = DataManager.Instance.GetData<vipPrivilegeData>(vip);
-        CanBuyNums.text = HTMLTextParser.FillParams(DataManager.Instance.parseLanSymbol("@ShopVip"), new string[] { playermodel.getVipLevel().ToString(), vipData.buyCoinTimes.ToString() });
+        CoinNums.text = HTMLTextParser.FillParams(DataManager.Instance.parseLanSymbol("@ShopVip"), new string[] { playermodel.getVipLevel().ToString(), vipData.buyCoinTimes.ToString() });
     }
 
     private void onShopInfo(KBaseEvent<string, KEventArgs> args)
@@ -171,11 +171,11 @@ public class ShopUIContent : KUIContent
         ShopModel model = ModelManager.Instance.GetModel<ShopModel>();
         int index = model.refreshCount > 9 ? 9 : model.refreshCount;
 
-        Params color_param = new Params();
-        color_param.Set("text",HTMLTextParser.FillParams(DataManager.Instance.parseLanSymbol("@ShopRefreshContent"),new string[]{ShopCommand.REFRESH_COST[index].ToString()}));
-        color_param.Set("onOKButtonClick", new TipPanel.OKButtoClickDelegate(OnTipOKButtonClick));
+        Params param = new Params();
+        param.Set("text",HTMLTextParser.FillParams(DataManager.Instance.parseLanSymbol("@ShopRefreshContent"),new string[]{ShopCommand.REFRESH_COST[index].ToString()}));
+        param.Set("onOKButtonClick", new TipPanel.OKButtoClickDelegate(OnTipOKButtonClick));
 
-        SendNotification("ShowConfirmPanel", color_param);
+        SendNotification("ShowConfirmPanel", param);
     }
 
     public void onBuyAllClick()
