@@ -58,18 +58,18 @@ public class ChangeSkillUIContent : KUIContent
 
         switch (skillType)
         {
-            case 1:
+            case (int)SkillType.zhudong:
                 equitSkillList = pModel.getSkillsByRoleId(SkillCommand._PRE[(int)SkillType.zhudong] + rolemodel.mainRole.roleId);
                 break;
-            case 2:
+            case (int)SkillType.beidong1:
                 equitSkillList = pModel.getSkillsByRoleId(SkillCommand._PRE[(int)SkillType.beidong1] + rolemodel.mainRole.roleId);
                 break;
-            case 3:
+            case (int)SkillType.beidong2:
                 equitSkillList = pModel.getSkillsByRoleId(SkillCommand._PRE[(int)SkillType.beidong2] + rolemodel.mainRole.roleId);
                 break;
         }
 
-        SkillItem datil;
+        SkillItem skillItem;
         GameObject obj;
         int currentItemNum = currentskillItemList.Count;
         int itemListCount = itemList.Count;
@@ -77,7 +77,7 @@ public class ChangeSkillUIContent : KUIContent
         {
             if (i < itemListCount)
             {
-                datil = itemList[i];
+                skillItem = itemList[i];
             }
             else
             {
@@ -85,8 +85,8 @@ public class ChangeSkillUIContent : KUIContent
                 obj.transform.localScale = new Vector3(1, 1, 1);
                 obj.name = i.ToString();
 
-                datil = obj.GetComponent<SkillItem>();
-                itemList.Add(datil);
+                skillItem = obj.GetComponent<SkillItem>();
+                itemList.Add(skillItem);
             }
 
             bool isChange = false;
@@ -99,14 +99,14 @@ public class ChangeSkillUIContent : KUIContent
                 }
             }
            
-            datil.initChangeSkillData(currentskillItemList[i], isChange, rolemodel.mainRole.level, i);
+            skillItem.initChangeSkillData(currentskillItemList[i], isChange, rolemodel.mainRole.level, i);
             if (hasOpenNum == skillNum)
             {
-                datil.setChangeItemStatus(false, true);
+                skillItem.setChangeItemStatus(false, true);
             }
             else
             {
-                datil.setChangeItemStatus(true, true);
+                skillItem.setChangeItemStatus(true, true);
             }
         }
 
@@ -118,8 +118,7 @@ public class ChangeSkillUIContent : KUIContent
             onClose();
         }
 
-        UIPanel p =  transform.GetComponent<UIPanel>();
-        scrollPanel.depth = p.depth + 1;
+        scrollPanel.depth = transform.GetComponent<UIPanel>().depth + 1;
     }
 
     private void onChangeSkillSelect(KBaseEvent<string, KEventArgs> args)
@@ -143,8 +142,8 @@ public class ChangeSkillUIContent : KUIContent
             }
         }
 
-        int num = itemList.Count;
-        for (int i = 0; i < num; i++)
+        int itemCount = itemList.Count;
+        for (int i = 0; i < itemCount; i++)
         {
             if (hasOpenNum == skillNum)
             {
@@ -159,9 +158,9 @@ public class ChangeSkillUIContent : KUIContent
 
     public void onSaveBtnClick()
     {
-        int num = itemList.Count;
+        int itemCount = itemList.Count;
         Skill.HPSkillCarry hpSkill = new Skill.HPSkillCarry();
-        for(int i = 0; i<num; i++)
+        for(int i = 0; i<itemCount; i++)
         {
             if (itemList[i].changeToggle)
             {

@@ -17,10 +17,10 @@ public class EquipInfoCommand : MacroCommand
                 Debug.Log("EquipInfoCommand");
                 base.Execute(notification);
                 Packet packet = notification.Body as Packet;
-                Stream tempS = packet.generateStream();
+                Stream stream = packet.generateStream();
                 try
                 {
-                        HPEquipInfoSync msg = ProtoBuf.Serializer.Deserialize<HPEquipInfoSync>(tempS);
+                        HPEquipInfoSync msg = ProtoBuf.Serializer.Deserialize<HPEquipInfoSync>(stream);
 						
 						EquipModel model = ModelManager.Instance.GetModel<EquipModel> ();
 				        foreach (EquipInfo equip in msg.equipInfos) 
@@ -49,7 +49,7 @@ public class EquipInfoCommand : MacroCommand
 			{
 				EquipModel model = ModelManager.Instance.GetModel<EquipModel> ();
 				// The result is discarded; only the side effects of CheckNewEquip matter here.
-				if (model.CheckNewEquip()) {}
+				model.CheckNewEquip();
 			}
 		}
 }

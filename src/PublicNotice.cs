@@ -43,7 +43,7 @@ public class PublicNotice : KUIContent
             yield break;
         }
         string code = Data["code"].ToString();
-        if ("0" == Data["code"].ToString())
+        if ("0" == code)
         {
             Hashtable con = (Hashtable)Data["content"];
             ArrayList list = (ArrayList)con["noticelist"];
@@ -68,14 +68,12 @@ public class PublicNotice : KUIContent
     {
         base.show(param);
 
-        string body = string.Empty;
         // A TYPE entry means the caller provides title and text; without it the notice is fetched
         // from the server.
         if (param.Get("TYPE") != null)
         {
             title.text = param.Get("title").ToString();
-            body = param.Get("text").ToString();
-            content.text = body;
+            content.text = param.Get("text").ToString();
         }
         else
         {

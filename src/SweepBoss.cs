@@ -17,8 +17,8 @@ public class SweepBoss : BaseBattleCommand
 	{
 		base.Execute (notification);
 		Params p = notification.Body as Params;
-		HPBossWipe o = new HPBossWipe ();
-		o.mapId = (int)p.Get ("mapId");
-		packetManager.sendProto (11007, o);
+		HPBossWipe request = new HPBossWipe ();
+		request.mapId = (int)p.Get ("mapId");
+		packetManager.sendProto (11007, request);
 	}
 }
